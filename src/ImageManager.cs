@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ImageManager : MonoBehaviour {
+
+    public static ImageManager Instance = null;
+
+    public Sprite[] spItem;
+
+	void Awake () {
+        // Every Awake overwrites Instance, so a second copy loaded later replaces the first.
+        DontDestroyOnLoad(gameObject);
+
+        Instance = this;
+	}
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Handler signature for events that carry a single Message.
+/// </summary>
+public delegate void MessageEvent(Message message);

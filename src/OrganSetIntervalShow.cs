@@ -1,0 +1,70 @@
+using UnityEngine;
+
+
+/// <summary>
+/// 设置物体间隔显示脚本
+/// </summary>
+public class OrganSetIntervalShow : MonoBehaviour
+{
+    /// <summary>
+    /// 机关
+    /// </summary>
+    public Transform damageOrgan;
+
+    //开始显示延时
+    public float delayShowTm;
+
+    //持续显示时间
+    public float continueShowTm;
+
+    //下一次显示间隔时间
+    public float nextShowIntervalTm;
+
+    private float tempContinueShowTm;
+
+    private float tempNextShowIntervalTm;
+
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+        // Alternates: shown for continueShowTm, then hidden for nextShowIntervalTm. The activeSelf
+        // checks make each deadline act once.
+        if (Time.time >= tempContinueShowTm)
+        {
+            if (damageOrgan.gameObject.activeSelf)
+            {
+                damageOrgan.gameObject.SetActive(false);
+
+                tempNextShowIntervalTm = Time.time + nextShowIntervalTm;
+            }
+        }
+
+        if (Time.time >= tempNextShowIntervalTm)
+        {
+            if (!damageOrgan.gameObject.activeSelf)
+            {
+                damageOrgan.gameObject.SetActive(true);
+
+                tempContinueShowTm = Time.time + continueShowTm;
+            }
+        }
+    }
+
+    void Awake()
+    {
+        // With 0, the second branch could show the object before the start delay if it is inactive
+        // at first.
+        tempNextShowIntervalTm = 0;
+
+        Tool.SetCoroutine(this, () =>
+        {
+            damageOrgan.gameObject.SetActive(true);
+
+            tempContinueShowTm = Time.time + continueShowTm;
+        }, delayShowTm);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the shared Dog behaviour unchanged.
+/// </summary>
+public class RedDog : Dog
+{
+
+}
