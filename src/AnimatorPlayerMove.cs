@@ -54,7 +54,7 @@ public class AnimatorPlayerMove : StateMachineBehaviour
                 // First frame of a run: restart the footstep delay and countdown.
                 beginMoveTm = Time.time;
                 tempAudioContinueTm = 0;
-                if (Player.Instance.moveMode == MoveMode.Forward)
+                if (Player.Instance.moveMode == PlayerMoveMode.Forward)
                 {
                     animator.SetFloat("WalkSpeed", 1);
                     if (RunAudio != null)
@@ -89,7 +89,7 @@ public class AnimatorPlayerMove : StateMachineBehaviour
                     {
                         if (tempAudioContinueTm <= 0)
                         {
-                            if (Player.Instance.moveMode == MoveMode.Forward)
+                            if (Player.Instance.moveMode == PlayerMoveMode.Forward)
                             {
                                 if (RunAudio != null)
                                     SoundManager.self.SetEffectAC(RunAudio);

@@ -19,4 +19,5 @@ public enum AnimatorShowType
     /// 间隔触发
     /// </summary>
     INTERVAL_APPEAR,
+    PLAY = ALWAYS,
 }

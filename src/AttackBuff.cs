@@ -32,5 +32,7 @@ public enum AttackBuff
     /// <summary>
     /// 攻击眩晕状态:被击中后头顶出现昏死的小星星特效，站立不动，受到伤害x倍
     /// </summary>
-    Dizziness = 6
+    Dizziness = 6,
+    // Other names the files use for the values above.
+    NULL = None, NUll = None, burn = AttackFire, poison = AttackTosic, fire = AttackThunder, sand = AttackSlowDown, bleed = Dizziness
 }

@@ -20,7 +20,7 @@ public class BackJumpBelial : StateMachineBehaviour
             OnStateEnter(animator, stateInfo, layerIndex);
             return;
         }
-        if (target.curStateType != StateType.BackJump)
+        if (target.curStateType != Enemy.StateType.BackJump)
         {
             return;
         }
@@ -34,11 +34,11 @@ public class BackJumpBelial : StateMachineBehaviour
             if (r <= skill2Rate * 100)
             {
                 target.ChoseNextSkill();
-                target.ChangeState(StateType.Skill);
+                target.ChangeState(Enemy.StateType.Skill);
             }
             else
             {
-                target.ChangeState(StateType.Provoke);
+                target.ChangeState(Enemy.StateType.Provoke);
             }
         }
     }

@@ -100,6 +100,7 @@ public enum DialogPath
     Path_ChapterStart=0,
     Path_ChapterEnd=1,
     Path_ChapterMiddle=2,
+    Path_ChapterBegin=Path_ChapterStart,
 }
 
 /// <summary>

@@ -1060,7 +1060,7 @@ public class DataManager : MonoBehaviour
         }
         else
         {
-            GMGSDK.ShowAdAndVideo(pos, (bool success, PushType type, AdPlayResultCode resultCode, int cdTm) =>
+            GMGSDK.GMGSDK.ShowAdAndVideo(pos, (bool success, PushType type, AdPlayResultCode resultCode, int cdTm) =>
             {
                 Debug.Log("type" + type);
                 Debug.Log("resultCode" + resultCode);
@@ -1142,7 +1142,7 @@ public class DataManager : MonoBehaviour
 
     public void OpenScreenAdvertisement(int pos)
     {
-        GMGSDK.ShowAdAndVideo(pos, (bool success, PushType type, AdPlayResultCode resultCode, int id) =>
+        GMGSDK.GMGSDK.ShowAdAndVideo(pos, (bool success, PushType type, AdPlayResultCode resultCode, int id) =>
         {//回调中对回传参数进行处理，如可用于限制视频的观看次数、限制观看时间等等
             //推送类型判断所要播放的广告视频类型
             //推送ID可用于设置控制单个视频的观看次数

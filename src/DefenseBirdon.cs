@@ -18,14 +18,14 @@ public class DefenseBirdon : DefenseNormalEnemy
         // Death is checked before any follow-up.
         if (birdon.curHp <= 0)
         {
-            birdon.ChangeState(StateType.Dead);
+            birdon.ChangeState(Enemy.StateType.Dead);
         }
         else
         {
             // Taking flight takes priority over the random follow-up.
             if (birdon.isCanSetFly)
             {
-                birdon.ChangeState(StateType.Jump);
+                birdon.ChangeState(Enemy.StateType.Jump);
                 return;
             }
             else
@@ -41,7 +41,7 @@ public class DefenseBirdon : DefenseNormalEnemy
                         // An empty attack or skill list falls back to the default follow-up.
                         if (birdon.attacks.Length > 0)
                         {
-                            birdon.ChangeState(StateType.Attack);
+                            birdon.ChangeState(Enemy.StateType.Attack);
                         }
                         else
                         {
@@ -52,7 +52,7 @@ public class DefenseBirdon : DefenseNormalEnemy
                     {
                         if (birdon.skills.Length > 0)
                         {
-                            birdon.ChangeState(StateType.Skill);
+                            birdon.ChangeState(Enemy.StateType.Skill);
                         }
                         else
                         {

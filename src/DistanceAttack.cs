@@ -245,7 +245,7 @@ public class DistanceAttack : MonoBehaviour
             midSkillTypeId = roleBase.skills[CurSkillId].MidSkill.skillTypeId;
             skillLevelId = DataManager.Instance._savePets[DataManager.Instance.curPetI].saveSkills[CurSkillId].skillLevel;
         }
-        var data = ConfigData.Instance().skillDamageConfigData[midSkillTypeId][skillLevelId].damagePointAmount;
+        var data = ConfigData.Instance().skillDamageConfigData[(int)midSkillTypeId][skillLevelId].damagePointAmount;
         if (data==null)
         {
             return;

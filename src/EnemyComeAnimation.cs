@@ -19,5 +19,6 @@ public enum EnemyComeAnimation
     /// <summary>
     /// 被激怒的时候的动画
     /// </summary>
-    Provoke
+    Provoke,
+    Idle = DefaultIdle
 }

@@ -347,7 +347,7 @@ public class EnemyCreat : MonoBehaviour
 				{
 					UIManager.mInstance.OpenUI(EnumUIType.GamePanel);
 				}
-				UIManager.mInstance.panelGame.UpdateMonsterHp(isShow: true, boss.curHp, boss.HP, boss.enemyType);
+				UIManager.mInstance.panelGame.UpdateMonsterHp(isExist: true, boss.curHp, boss.HP, boss.enemyType);
 				if (boss.curHp <= 0f)
 				{
 					isBossDeadBefore = true;

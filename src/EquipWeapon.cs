@@ -23,7 +23,7 @@ public class EquipWeapon : MonoBehaviour {
 
         // weaponI indexes gObjWeapon and Weapon2 directly, so both arrays must be ordered by
         // weapon index.
-        byte weaponI=DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI;
+        byte weaponI=(byte)DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI;
 
         if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].isHave)
         {

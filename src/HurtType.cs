@@ -28,4 +28,5 @@ public enum HurtType
     /// None is -1 and is declared last; the other members still take 0 to 5 by position.
     /// </summary>
     None=-1,
+    HaveHurt = NormalHurt, Hurt1 = NormalHurt,
 }

@@ -9,5 +9,6 @@ public enum LevelType
     /// KillAllEnemy is 0 and KillBoss is 1, matching the numbers in the summary.
     /// </summary>
     KillAllEnemy, 
-    KillBoss
+    KillBoss,
+    Normal = KillAllEnemy
 }

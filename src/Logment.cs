@@ -20,7 +20,7 @@ public class Logment {
 	/// </summary>
 	public void SetGameStartLog()
 	{
-		GMGSDK.SendStartGameLog();
+		GMGSDK.GMGSDK.SendStartGameLog();
 	}
 	/// <summary>
 	/// 游戏结束日志
@@ -35,13 +35,13 @@ public class Logment {
 	{
 		// Revive count and play time are read from DataManager at call time; the fourth value is
 		// always 0.
-		GMGSDK.SendGameOverLog(beWin,DataManager.Instance.curReviveNum,distance,0,(int)DataManager.Instance.passGameUseTime,getCoins);
+		GMGSDK.GMGSDK.SendGameOverLog(beWin,DataManager.Instance.curReviveNum,distance,0,(int)DataManager.Instance.passGameUseTime,getCoins);
 	}
 	/// <summary>
 	/// 页面日志
 	/// </summary>
 	public void SetPageLog(bool isPage, string oriPage, string goalPage, string  beforePanel)
 	{
-		GMGSDK.SendPageLog(isPage, oriPage, goalPage,  beforePanel);
+		GMGSDK.GMGSDK.SendPageLog(isPage, oriPage, goalPage,  beforePanel);
 	}
 }

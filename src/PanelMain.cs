@@ -1,5 +1,6 @@
 using DG.Tweening;
 using GMGSDK;
+using Spine.Unity;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

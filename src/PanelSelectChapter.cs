@@ -37,7 +37,7 @@ public class PanelSelectChapter : MonoBehaviour {
         Singleton<UIManager>.mInstance.PanelAction.Add(() => {
             OnClickBack();
         });
-        DataManager.Instance.OpenScreenAdvertisement(AdvertisementType.ChapterOpen);//启动界面广告开放
+        DataManager.Instance.OpenScreenAdvertisement((int)AdvertisementType.ChapterOpen);//启动界面广告开放
     }
 
     /// <summary>

@@ -23,7 +23,7 @@ public class Payment {
 		// isPaying is set before the charge starts; this class never clears it.
 		DataManager.Instance.isPaying = true;
 		// The charge id comes from PayConfigItems; an item without a config entry sends 0.
-		GMGSDK.DoCharge(GetPayConfigCid(itemId),true,(int)itemFor,consumePath, buyBack);
+		GMGSDK.GMGSDK.DoCharge(GetPayConfigCid(itemId),true,(int)itemFor,consumePath, buyBack);
 	}
 
 	public void AddItem(ItemIdEnum itemId, int num)
@@ -35,7 +35,7 @@ public class Payment {
 	{
 		// The consume log goes out before the count is checked, so it is sent even when the use
 		// returns false.
-		GMGSDK.SendConsumeLog(true,num,(int)itemId,(int)forItemId,(int)panelType);
+		GMGSDK.GMGSDK.SendConsumeLog(true,num,(int)itemId,(int)forItemId,(int)panelType);
 		return ItemManager.Instance.UseItem(itemId, num);
 	}
 

@@ -15,5 +15,6 @@ public enum PetDir
     /// <summary>
     /// 常对屏幕
     /// </summary>
-    FaceToScreen
+    FaceToScreen,
+    Normal = FaceToPlayer
 }

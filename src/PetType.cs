@@ -8,5 +8,6 @@ public enum PetType
     /// <summary>
     /// GeMoLa is 0, so it is the default of any unset PetType field.
     /// </summary>
-    GeMoLa //=茜米娜
+    GeMoLa, //=茜米娜
+    BlackRoger
 }

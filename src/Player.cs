@@ -766,7 +766,7 @@ public class Player : RoleBase
                 attackParam.force = Vector3.zero;
             }
         }
-        Transform hurtTF = DataManager.Instance.UIPool.SetSpawn(DataManager.Instance.getHurtPrefab, (this.transform.position + UIStart.instance.transform.position), Quaternion.identity, null, true);
+        Transform hurtTF = DataManager.Instance.UIPool.SetSpawn(DataManager.Instance.getHurtPrefab, (this.transform.position + UIStart.instance.transform.position), Quaternion.identity, null, true).transform;
         hurtTF.GetComponent<GetHurt>().SetImaNum((int)attackParam.damage);
         if (curHp <= 0)
         {
@@ -2261,7 +2261,7 @@ public class Player : RoleBase
     /// Opens a dodge window per enemy when its attack winds up, and closes it when the attack ends.
     /// Entries are keyed by the enemy's name, so enemies with the same name share one window.
     /// </summary>
-    public void SetDodge(bool beStart, Enemy enemy, float dodgeR)
+    public void SetDodge(bool beStart, RoleBase enemy, float dodgeR = 0)
     {
         if (CurDodgeEnemyInfos.ContainsKey(enemy.name))
         {
@@ -2278,7 +2278,7 @@ public class Player : RoleBase
                 info.beDodgeActionStart = true;
                 info.beDodgeActionSuccess = false;
                 info.beStartDodgeTime = true;
-                info.dodgeTargetEnemy = enemy;
+                info.dodgeTargetEnemy = (Enemy)enemy;
                 info.needDodgeR = dodgeR;
                 CurDodgeEnemyInfos.Add(enemy.name, info);
             }
@@ -2289,7 +2289,7 @@ public class Player : RoleBase
     /// JumpAttack or BackJump) after starting a dodge action. Each success adds DodgeBonus to the
     /// gauge. The entry is removed either way.
     /// </summary>
-    public void SetDodgeSuccess(bool success, Enemy enemy)
+    public void SetDodgeSuccess(bool success, RoleBase enemy)
     {
         if (!CurDodgeEnemyInfos.ContainsKey(enemy.name))
         {
@@ -2643,7 +2643,7 @@ public class Player : RoleBase
     /// Additive or absolute change of QTE speed, never below 1. The boss receives the same raw
     /// input, not the clamped result.
     /// </summary>
-    public void SetQTEAniSpeed(float addSpeed, bool isAdd)
+    public void SetQTEAniSpeed(float addSpeed, bool isAdd = true)
     {
         if (isAdd)
         {
@@ -2775,7 +2775,7 @@ public class Player : RoleBase
     /// Hit-stop. Disabling the animator freezes the pose. UpdateInterruptTM re-enables it once
     /// interruptTm seconds have passed since the start.
     /// </summary>
-    public override void SetInterrupt(float interruptTm, bool isStart)
+    public override void SetInterrupt(float interruptTm, bool isStart = true)
     {
         if (isStart)
         {
@@ -2928,7 +2928,7 @@ public class Player : RoleBase
         {
             curHp = HP;
         }
-        Transform hurtTF = DataManager.Instance.UIPool.SetSpawn(DataManager.Instance.HpAddPrefab, (this.transform.position + UIStart.instance.transform.position), Quaternion.identity, null, true);
+        Transform hurtTF = DataManager.Instance.UIPool.SetSpawn(DataManager.Instance.HpAddPrefab, (this.transform.position + UIStart.instance.transform.position), Quaternion.identity, null, true).transform;
         hurtTF.GetComponent<GetHurt>().SetImaNum(hpAdd);
     }
     private bool getIsJumpFront()

@@ -13,4 +13,5 @@ public enum PlayerMoveMode
     /// 现在的跑动方式 它属于走动，但采用的是跑动的动画
     /// </summary>
     WalkMode,
+    Forward = RunMode,
 }

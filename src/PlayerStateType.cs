@@ -230,5 +230,6 @@ public enum PlayerStateType
     /// <summary>
     /// 被控制的状态
     /// </summary>
-	Controlled
+	Controlled,
+    grounded = Move
 }

@@ -34,7 +34,7 @@ public class PromotionBtn : MonoBehaviour {
 		btn.onClick.AddListener ( OnBtnClick );
 		
 		// Each enable logs one display for this position and game id.
-		GMGSDK.SendGamePromotionLog( (int)pos, data.gameData.id );
+		GMGSDK.GMGSDK.SendGamePromotionLog( (int)pos, data.gameData.id );
 	}
 
 	void OnBtnClick()

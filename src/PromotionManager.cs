@@ -51,7 +51,7 @@ public class PromotionManager : MonoBehaviour {
 		{
 			LoadDataCallback ( testData );
 		}else{
-			GMGSDK.GetGamePromotionData ( false, 0, LoadDataCallback );
+			GMGSDK.GMGSDK.GetGamePromotionData ( false, 0, LoadDataCallback );
 		}
 		
 	}

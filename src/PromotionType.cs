@@ -9,4 +9,5 @@ public enum PromotionType
     /// 图标推广
     /// </summary>
     ICON=0,
+    Icon = ICON,
 }

@@ -15,10 +15,10 @@ public class SkillRemoteEnemy : SkillNormalEnemy {
 	protected override void AfterSkill() {
 		if(remoteEnemy.isFormation) {
 			if(remoteEnemy.index == 0) {
-				remoteEnemy.ChangeState(StateType.MoveBottom);
+				remoteEnemy.ChangeState(Enemy.StateType.MoveBottom);
 			}
 			else {
-				remoteEnemy.ChangeState(StateType.IdleAbove);
+				remoteEnemy.ChangeState(Enemy.StateType.IdleAbove);
 			}
 		}
 		else {
@@ -43,12 +43,12 @@ public class SpreadRemoteEnemy : StateMachineBehaviour {
 			OnStateEnter(animator, stateInfo, layerIndex);
 			return;
 		}
-		if(target.curStateType != StateType.Spread) {
+		if(target.curStateType != Enemy.StateType.Spread) {
 			return;
 		}
 		// The spread is over on landing.
 		if(target.isGround) {
-			target.ChangeState(StateType.Back);
+			target.ChangeState(Enemy.StateType.Back);
 		}
 	}
 }
@@ -75,7 +75,7 @@ public class ToFormationRemoteEnemy : StateMachineBehaviour {
 			OnStateEnter(animator, stateInfo, layerIndex);
 			return;
 		}
-		if(target.curStateType != StateType.ToFormation) {
+		if(target.curStateType != Enemy.StateType.ToFormation) {
 			return;
 		}
 		// Within 0.2 on z the member has arrived: the bottom settles and marks the stack ready,
@@ -85,11 +85,11 @@ public class ToFormationRemoteEnemy : StateMachineBehaviour {
 				target.isReachTarget = true;
 				target.isFormation = true;
 				target.isIdleBottom = true;
-				target.ChangeState(StateType.IdleBottom);
+				target.ChangeState(Enemy.StateType.IdleBottom);
 			}
 			else {
 				target.isClimbing = true;
-				target.ChangeState(StateType.ClimbStart);
+				target.ChangeState(Enemy.StateType.ClimbStart);
 			}
 		}
 		else {
@@ -126,7 +126,7 @@ public class ExplosionBlewSpider : StateMachineBehaviour {
 			OnStateEnter(animator, stateInfo, layerIndex);
 			return;
 		}
-		if(target.curStateType != StateType.Explosion) {
+		if(target.curStateType != Enemy.StateType.Explosion) {
 			return;
 		}
 		// Damage fires from 70% of the clip on each update still in the Explosion state, so
@@ -151,10 +151,10 @@ public class HurtBlewSpider : HurtNormalEnemy {
 			return;
 		}
 		if(target.curHp <= 0) {
-			target.ChangeState(StateType.Dead);
+			target.ChangeState(Enemy.StateType.Dead);
 		}
 		else {
-			target.ChangeState(StateType.Move);
+			target.ChangeState(Enemy.StateType.Move);
 		}
 	}
 }
@@ -175,16 +175,16 @@ public class IdleBlewSpider : StateMachineBehaviour {
 			OnStateEnter(animator, stateInfo, layerIndex);
 			return;
 		}
-		if(target.curStateType != StateType.Idle) {
+		if(target.curStateType != Enemy.StateType.Idle) {
 			return;
 		}
 		if(target.curHp <= 0) {
-			target.ChangeState(StateType.Dead);
+			target.ChangeState(Enemy.StateType.Dead);
 		}
 		else {
 			idleCd -= Time.deltaTime;
 			if(idleCd <= 0) {
-				target.ChangeState(StateType.Move);
+				target.ChangeState(Enemy.StateType.Move);
 			}
 		}
 	}
@@ -204,13 +204,13 @@ public class JumpBlewSpider : StateMachineBehaviour {
 			OnStateEnter(animator, stateInfo, layerIndex);
 			return;
 		}
-		if(target.curStateType != StateType.Jump) {
+		if(target.curStateType != Enemy.StateType.Jump) {
 			return;
 		}
 		target.DoMove(target.jumpSpeedZ);
 		// The jump ends on falling to the ground or when the clip ends, whichever comes first.
 		if((target.isGround && target.curSpeedY < 0) || stateInfo.normalizedTime >= 1) {
-			target.ChangeState(StateType.Move);
+			target.ChangeState(Enemy.StateType.Move);
 		}
 	}
 
@@ -232,7 +232,7 @@ public class MoveBlewSpider : StateMachineBehaviour {
 			OnStateEnter(animator, stateInfo, layerIndex);
 			return;
 		}
-		if(target.curStateType != StateType.Move) {
+		if(target.curStateType != Enemy.StateType.Move) {
 			return;
 		}
 		if(target.isPlayerDead || target.isPlayerBite) {
@@ -266,7 +266,7 @@ public class MoveBlewSpider : StateMachineBehaviour {
 			if(!target.IsOnSameBoard(target.target.curGroundBoard)) {
 				return false;
 			}
-			target.ChangeState(StateType.Explosion);
+			target.ChangeState(Enemy.StateType.Explosion);
 			//播放爆炸前摇动画
 			return true;
 		}

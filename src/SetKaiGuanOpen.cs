@@ -10,7 +10,7 @@ public class SetKaiGuanOpen : MonoBehaviour {
 		if(Player.Instance.organTf.isHaveAnima){
 			if(Player.Instance.isOrganPosition){
 				if(isClose){
-					foreach(Animation auto in Player.Instance.organTf.organAnimas){
+					foreach(Animator auto in Player.Instance.organTf.organAnimas){
 						auto.Play("Open");	
 					}
 				if(Player.Instance.organTf.isStartAnimaPlayAudio !=true)
@@ -18,7 +18,7 @@ public class SetKaiGuanOpen : MonoBehaviour {
 				}
 			}else{
 				if(!isClose){
-					foreach(Animation auto in Player.Instance.organTf.organAnimas){
+					foreach(Animator auto in Player.Instance.organTf.organAnimas){
 						auto.Play("Close");	
 					}
 				if(Player.Instance.organTf.isStartAnimaPlayAudio!=true)

@@ -232,7 +232,7 @@ public class SoundManager : MonoBehaviour
     /// The start call only records the clip and the playing state. The end call restores that clip
     /// and, if the music was stopped before, stops it again after SetPlayBgAC starts it.
     /// </summary>
-    public void TemporaryBgAc(bool isStart)
+    public void TemporaryBgAc(bool isStart = true)
     {
         if (isStart)
         {

@@ -21,5 +21,7 @@ public enum SpawnPointType
     /// <summary>
     /// 飞机射击的怪
     /// </summary>
-    FlyShoot
+    FlyShoot,
+    // Other names EnemyClass uses for the values above.
+    AutoPosition = SpawnPoint, GroundPosition = WithPoint, FallingPosition = WithPlayer, SkyDemoPosition = FlyShoot
 }

@@ -10,4 +10,5 @@ public enum UiPlayerState
     /// </summary>
     Idle = 0,
     ChangeWolf = 1,
+    None = -1,
 }

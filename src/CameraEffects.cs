@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// One entry of CameraManager.CameraEffectSet, set up in the inspector.
+/// </summary>
+[Serializable]
+public class CameraEffects
+{
+}

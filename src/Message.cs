@@ -1,0 +1,6 @@
+/// <summary>
+/// Payload handed to a MessageEvent handler.
+/// </summary>
+public class Message
+{
+}

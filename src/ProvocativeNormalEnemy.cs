@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// Taunts the player, then goes back to moving when the clip ends.
+/// </summary>
+public class ProvocativeNormalEnemy : StateMachineBehaviour {
+
+    protected Enemy target;
+
+    /// <summary>
+    /// Facing held before the taunt, so a guarding enemy can turn back to it afterwards.
+    /// </summary>
+    protected Quaternion rotation;
+
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+        if (target == null) {
+            target = animator.transform.parent.GetComponent<Enemy>();
+        }
+        rotation = target.curTransform.rotation;
+        StateEnter(animator, stateInfo, layerIndex);
+    }
+
+    protected virtual void StateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+        target.LookTarget();
+    }
+
+    public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+        if (target == null) {//二次之后重连
+            OnStateEnter(animator, stateInfo, layerIndex);
+            return;
+        }
+        if (target.curStateType != Enemy.StateType.Provocative)
+            return;
+        if (stateInfo.normalizedTime >= 1) {
+            AfterProvocative(animator, stateInfo, layerIndex);
+        }
+    }
+
+    protected virtual void AfterProvocative(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+        target.ChangeState(Enemy.StateType.Move);
+    }
+}
