@@ -1,6 +1,6 @@
 // The host's command loop: runs the engine's frames (1/30 s each, as fast as it can) and takes one typed command at
 // a time: a tap on a button wired to a public method, a key held for a frame, a wait, the list of open panels, quit.
-// Each command is followed by two seconds of frames, so the game settles before the next line is read.
+// Each command is followed by five seconds of frames, so the game settles before the next line is read.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,7 +12,7 @@ namespace Host
 {
     public class Session
     {
-        public const int SettleFrames = 60;
+        public const int SettleFrames = 150;
 
         private readonly TextWriter m_Out;
         private readonly List<EnumUIType> m_Open = new List<EnumUIType>();

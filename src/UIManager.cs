@@ -13,14 +13,14 @@ public class UIManager : Singleton<UIManager>
     /// </summary>
     public List<System.Action> PanelAction = new List<System.Action>();
     /// <summary>
-    /// Name of the panel that was on top before the last opened one, for the page logs.
+    /// Name of the panel that was shown before the last opened one, for the page logs.
     /// </summary>
     public string beforePanelName;
     public GamePanel panelGame;
 
     private Dictionary<EnumUIType, GameObject> dicOpenUIs = new Dictionary<EnumUIType, GameObject>();
-    // Open panels, the one on top last.
-    private List<EnumUIType> openOrder = new List<EnumUIType>();
+    // The panel opened last, and so shown now.
+    private EnumUIType curPanel = EnumUIType.None;
     private Transform uiRoot;
 
     /// <summary>
@@ -55,9 +55,12 @@ public class UIManager : Singleton<UIManager>
             baseUI.Open(uiParams);
         }
 
-        openOrder.Remove(type);
-        beforePanelName = (openOrder.Count > 0 ? openOrder[openOrder.Count - 1] : EnumUIType.None).ToString();
-        openOrder.Add(type);
+        // Top is the currency bar over a page, not a page of its own.
+        if (type != EnumUIType.Top && type != curPanel)
+        {
+            beforePanelName = curPanel.ToString();
+            curPanel = type;
+        }
         // Last, because it may open or close Top itself.
         Singleton<Version>.mInstance.HideButton(type);
     }
@@ -73,7 +76,6 @@ public class UIManager : Singleton<UIManager>
             return;
         }
         dicOpenUIs.Remove(type);
-        openOrder.Remove(type);
         if (go != null)
         {
             go.SetActive(false);

@@ -182,16 +182,29 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>An object from a missing asset carried the engine components its scripts ask for: asked for one it
-        /// lacks, it gets a blank one (missing art), as it gets blank children for the paths its scripts find.</summary>
+        /// <summary>An object from a missing asset carried the components its scripts ask for: asked for an engine
+        /// component it lacks, it gets a blank one (missing art), as it gets blank children for the paths its scripts
+        /// find; a blank one, carrying no script yet (a prefab's placeholder or its instance), gets the script asked
+        /// for. Once it carries a script it answers as it is.</summary>
         private Component MissingArt(Type type)
         {
-            if (!m_FromMissingAsset || !type.IsSubclassOf(typeof(Component)) || type.Assembly != Serialization.EngineAssembly)
+            if (!m_FromMissingAsset || !type.IsSubclassOf(typeof(Component)))
             {
                 return null;
             }
-            Type concrete = Serialization.Concrete(type);
-            return concrete == null ? null : AddComponent(concrete);
+            if (type.Assembly == Serialization.EngineAssembly)
+            {
+                Type concrete = Serialization.Concrete(type);
+                return concrete == null ? null : AddComponent(concrete);
+            }
+            foreach (Component c in m_Components)
+            {
+                if (c.GetType().Assembly != Serialization.EngineAssembly)
+                {
+                    return null;
+                }
+            }
+            return type.IsAbstract ? null : AddComponent(type);
         }
 
         public T GetComponentInChildren<T>()

@@ -1,8 +1,9 @@
 // Engine stand-in: what the engine's loader gives a script's serialized fields (public or [SerializeField], not
 // static, not [NonSerialized]). Null arrays and lists become empty, null strings "", null [Serializable] class fields
 // get an instance. On an object made from a missing asset (a scene root, a Resources placeholder, a clone of one),
-// references to engine objects also get a blank placeholder, as the asset's references are missing art: a child
-// named after the field carrying the component, or a blank asset. A field that holds one of the game's own scripts
+// references to engine objects also get a blank placeholder (in nested [Serializable] data too), as the asset's
+// references are missing art: a child named after the field carrying the component, or a blank asset; an empty array
+// of such references (or of [Serializable] records holding nothing else) gets ten blank ones. A field that holds one of the game's own scripts
 // gets the script on the object or above it, else a child carrying it; a scene singleton (a script with a static
 // field of its own type) stays null, as a prefab can't hold it.
 using System;
@@ -17,6 +18,8 @@ namespace UnityEngine
         internal static readonly Assembly EngineAssembly = typeof(Object).Assembly;
         private const int MaxDepth = 7;
         private const int MaxScriptChildren = 3;
+        /// <summary>How many blank elements a missing asset's array of art gets: its length is missing too.</summary>
+        private const int ArtArrayLength = 10;
         private static int s_ScriptDepth;
         private static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
 
@@ -96,7 +99,17 @@ namespace UnityEngine
             }
             if (t.IsArray)
             {
-                return value ?? Array.CreateInstance(t.GetElementType(), 0);
+                Type element = t.GetElementType();
+                if (owner != null && (value == null || ((Array)value).Length == 0) && IsArt(element))
+                {
+                    Array art = Array.CreateInstance(element, ArtArrayLength);
+                    for (int i = 0; i < ArtArrayLength; i++)
+                    {
+                        art.SetValue(typeof(Object).IsAssignableFrom(element) ? Placeholder(owner, name + i, element) : Init(element, null, owner, name + i, depth + 1), i);
+                    }
+                    return art;
+                }
+                return value ?? Array.CreateInstance(element, 0);
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
@@ -115,7 +128,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in SerializedFields(t))
                 {
                     object inner = f.GetValue(value);
-                    object filled = Init(f.FieldType, inner, null, f.Name, depth + 1);
+                    object filled = Init(f.FieldType, inner, owner, f.Name, depth + 1);
                     if (!ReferenceEquals(filled, inner))
                     {
                         f.SetValue(value, filled);
@@ -123,6 +136,33 @@ namespace UnityEngine
                 }
             }
             return value;
+        }
+
+        /// <summary>Engine objects and assets, and [Serializable] records of nothing else: what a missing asset's arrays
+        /// of art hold.</summary>
+        private static bool IsArt(Type t)
+        {
+            if (t.IsArray)
+            {
+                return IsArt(t.GetElementType());
+            }
+            if (typeof(Object).IsAssignableFrom(t))
+            {
+                return !typeof(Component).IsAssignableFrom(t) || t.Assembly == EngineAssembly;
+            }
+            if (t.IsValueType || t.Assembly == EngineAssembly || !IsPlainData(t))
+            {
+                return false;
+            }
+            FieldInfo[] fields = SerializedFields(t);
+            foreach (FieldInfo f in fields)
+            {
+                if (f.FieldType == t || !IsArt(f.FieldType))
+                {
+                    return false;
+                }
+            }
+            return fields.Length > 0;
         }
 
         private static Object Placeholder(Component owner, string name, Type t)

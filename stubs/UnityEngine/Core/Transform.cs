@@ -160,8 +160,13 @@ namespace UnityEngine
             LookAt(target.position);
         }
 
+        /// <summary>On an object from a missing asset, a child past the last is a blank placeholder (missing art).</summary>
         public Transform GetChild(int index)
         {
+            while (index >= m_Children.Count && index >= 0 && gameObject.m_FromMissingAsset)
+            {
+                Serialization.Child(gameObject, "Child" + m_Children.Count);
+            }
             return m_Children[index];
         }
 
