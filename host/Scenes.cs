@@ -34,6 +34,7 @@ namespace Host
                 Root("UIDepth", typeof(UIDepth), typeof(DontDestroy)),
                 Root("PromotionManager", typeof(PromotionManager), typeof(DontDestroy)),
                 Root("SelectManager", typeof(SelectManager)),
+                Root("SelectGroundCamera", typeof(SelectGroundCamera), typeof(DontDestroy)),
                 Root("GameManager", typeof(GameManager)),
             },
             ["Data"] = new[]
@@ -76,7 +77,7 @@ namespace Host
             foreach (KeyValuePair<string, Type[]> root in roots)
             {
                 GameObject go = Engine.CreateSceneObject(root.Key, root.Value);
-                if (go.GetComponent<Camera>() != null)
+                if (Array.IndexOf(root.Value, typeof(Camera)) >= 0)
                 {
                     go.tag = "MainCamera";
                 }

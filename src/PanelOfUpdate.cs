@@ -117,10 +117,8 @@ public class PanelOfUpdate : MonoBehaviour {
                             // 5 and 2 crystals held, 3 are missing, so 150 diamonds are needed.
                             if (Payment.Instance.GetItem(ItemIdEnum.ZuanShi) >= (heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing)) * 50)
                             {
+                                Payment.Instance.UseItem(ItemIdEnum.ZuanShi, (heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing)) * 50, forItemID, PanelType.PanelOfUpdate);
                                 Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing, Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing), forItemID, PanelType.PanelOfUpdate);
-                                // Deducts costCrystal * 50 (250 in that example), not just the
-                                // shortfall, while also spending the crystals held.
-                                Payment.Instance.UseItem(ItemIdEnum.ZuanShi, heroData.costCrystal * 50, forItemID, PanelType.PanelOfUpdate);
                                 LevelUp0(heroData, forItemID);
                             }
                             else
@@ -130,8 +128,8 @@ public class PanelOfUpdate : MonoBehaviour {
                                 {
                                     if ((heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing)) * 50 <= Payment.Instance.GetItem(ItemIdEnum.ZuanShi))
                                     {
+                                        Payment.Instance.UseItem(ItemIdEnum.ZuanShi, (heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing)) * 50, forItemID, PanelType.PanelOfUpdate);
                                         Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing, Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing), forItemID, PanelType.PanelOfUpdate);
-                                        Payment.Instance.UseItem(ItemIdEnum.ZuanShi, heroData.costCrystal * 50, forItemID, PanelType.PanelOfUpdate);
                                         LevelUp0(heroData, forItemID);
                                     }
                                 };

@@ -456,14 +456,14 @@ public class PanelSelectAoteman : MonoBehaviour {
 							// cost 10, owned 4, needs 300 diamonds. If diamonds fall short, a
 							// diamond top-up is offered first and the check runs again after it.
 							if (Payment.Instance.GetItem (ItemIdEnum.ZuanShi) >= (hero_Data.costCrystal - Payment.Instance.GetItem (ItemIdEnum.AoTeShuiJing)) * 50) {
-								Payment.Instance.UseItem (ItemIdEnum.ZuanShi, hero_Data.costCrystal * 50, itemIdEnum, PanelType.PanelSelectAoteman);
+								Payment.Instance.UseItem (ItemIdEnum.ZuanShi, (hero_Data.costCrystal - Payment.Instance.GetItem (ItemIdEnum.AoTeShuiJing)) * 50, itemIdEnum, PanelType.PanelSelectAoteman);
 								Payment.Instance.UseItem (ItemIdEnum.AoTeShuiJing, Payment.Instance.GetItem (ItemIdEnum.AoTeShuiJing), itemIdEnum, PanelType.PanelSelectAoteman);
 								LevelUp0 (hero_Data, itemIdEnum);
 							} else {
 								System.Action action3 = () => {
 									if ((hero_Data.costCrystal - Payment.Instance.GetItem (ItemIdEnum.AoTeShuiJing)) * 50 <= Payment.Instance.GetItem (ItemIdEnum.ZuanShi)) {
+										Payment.Instance.UseItem (ItemIdEnum.ZuanShi, (hero_Data.costCrystal - Payment.Instance.GetItem (ItemIdEnum.AoTeShuiJing)) * 50, itemIdEnum, PanelType.PanelSelectAoteman);
 										Payment.Instance.UseItem (ItemIdEnum.AoTeShuiJing, Payment.Instance.GetItem (ItemIdEnum.AoTeShuiJing), itemIdEnum, PanelType.PanelSelectAoteman);
-										Payment.Instance.UseItem (ItemIdEnum.ZuanShi, hero_Data.costCrystal * 50, itemIdEnum, PanelType.PanelSelectAoteman);
 										LevelUp0 (hero_Data, itemIdEnum);
 									}
 								};

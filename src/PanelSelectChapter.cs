@@ -158,9 +158,9 @@ public class PanelSelectChapter : MonoBehaviour {
     /// 选择章节
     /// </summary>
     public void OnClickChapter(int i) {
-        // A chapter is selectable only if it is within normalSavePassChapterI and at most one past
-        // savePassChapterI; anything else is ignored.
-        if (i > DataManager.Instance.normalSavePassChapterI || i > DataManager.Instance.savePassChapterI + 1)//只能选择可选择章节，不能选择未解锁章节
+        // A chapter is selectable only if it is at most one past savePassChapterI and, off the
+        // default difficulty, within normalSavePassChapterI; anything else is ignored.
+        if ((DataManager.Instance.curChapterDiff != 0 && i > DataManager.Instance.normalSavePassChapterI) || i > DataManager.Instance.savePassChapterI + 1)//只能选择可选择章节，不能选择未解锁章节
         {
             return;
         }

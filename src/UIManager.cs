@@ -32,8 +32,12 @@ public class UIManager : Singleton<UIManager>
         GameObject go = GetUIObject(type);
         if (go == null)
         {
-            go = GameObject.Instantiate(Resources.Load<GameObject>("UI/" + type));
-            go.SetActive(false);
+            // Made from the prefab set inactive, so the panel does not wake before its classes are added.
+            GameObject prefab = Resources.Load<GameObject>("UI/" + type);
+            bool prefabActive = prefab.activeSelf;
+            prefab.SetActive(false);
+            go = GameObject.Instantiate(prefab);
+            prefab.SetActive(prefabActive);
             go.transform.SetParent(GetUIRoot(), false);
             go.name = type.ToString();
             AddUIClass(go, GetUIClassName(type));

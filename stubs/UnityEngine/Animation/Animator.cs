@@ -4,7 +4,8 @@
 // state length of 1 second. As in the engine, a Play takes effect on the Animator's next update (the
 // engine frame after it). StateMachineBehaviours attached to a state with AddStateBehaviour get
 // OnStateExit as their state is left, OnStateEnter as theirs is entered, and OnStateUpdate each later
-// frame while it lasts.
+// frame while it lasts. As in the engine, each Animator has its own behaviours: a clone made by
+// Instantiate gets copies of them when it first uses them.
 using System;
 using System.Collections.Generic;
 
@@ -22,8 +23,15 @@ namespace UnityEngine
         private bool m_HasPending;
         private string m_PendingState;
         private float m_PendingTime;
-        // Never changed in place, so a clone made by Instantiate may share it.
-        private KeyValuePair<string, StateMachineBehaviour>[] m_Behaviours = new KeyValuePair<string, StateMachineBehaviour>[0];
+        // Not copied by Instantiate: a clone shares it until it copies the behaviours for itself (Own).
+        private States m_States = new States();
+
+        /// <summary>The behaviours by state and the Animator they belong to.</summary>
+        private class States
+        {
+            public Animator Owner;
+            public readonly List<KeyValuePair<string, StateMachineBehaviour>> List = new List<KeyValuePair<string, StateMachineBehaviour>>();
+        }
 
         public float speed = 1f;
         public AnimatorUpdateMode updateMode;
@@ -31,16 +39,29 @@ namespace UnityEngine
         /// <summary>The controller asset is missing; the host attaches behaviours to states in code.</summary>
         public void AddStateBehaviour(string stateName, StateMachineBehaviour behaviour)
         {
-            KeyValuePair<string, StateMachineBehaviour>[] all = new KeyValuePair<string, StateMachineBehaviour>[m_Behaviours.Length + 1];
-            m_Behaviours.CopyTo(all, 0);
-            all[m_Behaviours.Length] = new KeyValuePair<string, StateMachineBehaviour>(stateName, behaviour);
-            m_Behaviours = all;
+            Own().List.Add(new KeyValuePair<string, StateMachineBehaviour>(stateName, behaviour));
+        }
+
+        /// <summary>This Animator's behaviours; a clone's first use copies the ones it was cloned with.</summary>
+        private States Own()
+        {
+            if (m_States.Owner != this)
+            {
+                States own = new States { Owner = this };
+                foreach (KeyValuePair<string, StateMachineBehaviour> pair in m_States.List)
+                {
+                    StateMachineBehaviour copy = m_States.Owner == null ? pair.Value : (StateMachineBehaviour)Instantiate(pair.Value);
+                    own.List.Add(new KeyValuePair<string, StateMachineBehaviour>(pair.Key, copy));
+                }
+                m_States = own;
+            }
+            return m_States;
         }
 
         public T[] GetBehaviours<T>() where T : StateMachineBehaviour
         {
             List<T> found = new List<T>();
-            foreach (KeyValuePair<string, StateMachineBehaviour> pair in m_Behaviours)
+            foreach (KeyValuePair<string, StateMachineBehaviour> pair in Own().List)
             {
                 if (pair.Value is T && !found.Contains((T)pair.Value))
                 {
@@ -126,7 +147,7 @@ namespace UnityEngine
         /// <summary>Calls the state's behaviours; one that throws is logged and the others still run.</summary>
         private void CallBehaviours(string state, Action<StateMachineBehaviour> call)
         {
-            foreach (KeyValuePair<string, StateMachineBehaviour> pair in m_Behaviours)
+            foreach (KeyValuePair<string, StateMachineBehaviour> pair in Own().List.ToArray())
             {
                 if (pair.Key != state || pair.Value == null)
                 {

@@ -73,7 +73,7 @@ namespace UnityEngine
         /// exists before the first Awake.</summary>
         public static GameObject CreateSceneObject(string name, params Type[] scripts)
         {
-            GameObject go = new GameObject(name, false, false);
+            GameObject go = new GameObject(name, false, true);
             go.m_FromMissingAsset = true;
             go.m_ActiveSelf = false;
             foreach (Type script in scripts)

@@ -2,10 +2,11 @@
 // static, not [NonSerialized]). Null arrays and lists become empty, null strings "", null [Serializable] class fields
 // get an instance. On an object made from a missing asset (a scene root, a Resources placeholder, a clone of one),
 // references to engine objects also get a blank placeholder (in nested [Serializable] data too), as the asset's
-// references are missing art: a child named after the field carrying the component, or a blank asset; an empty array
-// of such references (or of [Serializable] records holding nothing else) gets ten blank ones. A field that holds one of the game's own scripts
-// gets the script on the object or above it, else a child carrying it; a scene singleton (a script with a static
-// field of its own type) stays null, as a prefab can't hold it.
+// references are missing art: a child named after the field carrying the component, or a blank asset; an empty
+// array of such references (or of [Serializable] records holding nothing else) gets ten blank ones. A field that
+// holds a script gets the script on the object or above it, else a child carrying it, inactive for the game's own
+// scripts (a sub-view its owner shows); a scene singleton (a script with a static field of its own type) stays null,
+// as a prefab can't hold it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,7 +32,7 @@ namespace UnityEngine
                 return fields;
             }
             List<FieldInfo> list = new List<FieldInfo>();
-            for (Type t = type; t != null && t != typeof(object) && t.Assembly != EngineAssembly; t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(object) && (t.Assembly != EngineAssembly || !typeof(Object).IsAssignableFrom(t)); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
@@ -115,7 +116,7 @@ namespace UnityEngine
             {
                 return value ?? Activator.CreateInstance(t);
             }
-            if (depth < MaxDepth && !t.IsPrimitive && !t.IsEnum && t.Assembly != EngineAssembly && IsPlainData(t))
+            if (depth < MaxDepth && !t.IsPrimitive && !t.IsEnum && (t.Assembly != EngineAssembly || !t.IsValueType) && IsPlainData(t))
             {
                 if (value == null)
                 {
@@ -201,7 +202,10 @@ namespace UnityEngine
                 s_ScriptDepth++;
                 try
                 {
-                    return Child(owner.gameObject, name).AddComponent(t);
+                    GameObject child = Child(owner.gameObject, name);
+                    // The game's own scripts (global namespace) are sub-views their owner shows; a plug-in's runs.
+                    child.m_ActiveSelf = t.Namespace != null;
+                    return child.AddComponent(t);
                 }
                 finally
                 {

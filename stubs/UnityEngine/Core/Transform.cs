@@ -231,6 +231,14 @@ namespace UnityEngine
             {
                 return;
             }
+            for (Transform t = p; t != null; t = t.m_Parent)
+            {
+                if (ReferenceEquals(t, this))
+                {
+                    Debug.LogError("Cannot make '" + name + "' a child of itself or of its own child.");
+                    return;
+                }
+            }
             Vector3 worldPos = position;
             Quaternion worldRot = rotation;
             Vector3 worldScale = lossyScale;
