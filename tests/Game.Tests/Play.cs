@@ -85,10 +85,6 @@ namespace Game.Tests
 
         public void Dispose()
         {
-            if (Environment.GetEnvironmentVariable("GAME_TEST_LOG") != null)
-            {
-                File.AppendAllLines(Environment.GetEnvironmentVariable("GAME_TEST_LOG"), Log);
-            }
             Engine.Reset();
             Engine.LogHandler = null;
             if (Directory.Exists(DataFolder))
