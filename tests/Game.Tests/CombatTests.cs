@@ -106,7 +106,7 @@ namespace Game.Tests
         private static GameObject Hero(string path, bool pet)
         {
             Player hero = Resources.Load<Player>(path);
-            hero.tag = "Player";
+            hero.gameObject.tag = "Player";
             hero.gameObject.layer = ConstData.PlayerLayer;
             hero.BeSpecialPlayerOnPet = pet;
             hero.gameObject.AddComponent<Ground>();
@@ -160,7 +160,7 @@ namespace Game.Tests
         private static T Foe<T>(EnemyType type) where T : Enemy
         {
             T foe = Resources.Load<T>("Enemy/" + type);
-            foe.tag = "Enemy";
+            foe.gameObject.tag = "Enemy";
             foe.enemyType = type;
             foe.allTypes = Enum.GetValues(typeof(Enemy.StateType)).Cast<Enemy.StateType>().ToList();
             foe.normalDeadIs = new[] { 0 };

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        internal static Object Instantiate(Object original, Transform parent, bool hasPose, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original, bool hasPose, Vector3? position, Quaternion? rotation)
         {
             if (original == null)
             {
@@ -33,11 +33,6 @@ namespace UnityEngine
             foreach (KeyValuePair<Component, Component> pair in pairs)
             {
                 CopyFields(pair.Key, pair.Value, map);
-            }
-            if (parent != null)
-            {
-                root.transform.m_Parent = parent;
-                parent.m_Children.Add(root.transform);
             }
             if (hasPose)
             {

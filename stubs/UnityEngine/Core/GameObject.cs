@@ -209,12 +209,7 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            return GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>(false);
             return all.Length > 0 ? all[0] : default(T);
         }
 
@@ -258,32 +253,12 @@ namespace UnityEngine
             return default(T);
         }
 
-        /// <summary>Finds an active GameObject by name, or by a path "a/b" from a root.</summary>
+        /// <summary>Finds an active GameObject by name.</summary>
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.SceneObjects())
             {
-                if (!go.activeInHierarchy)
-                {
-                    continue;
-                }
-                if (name.Contains("/"))
-                {
-                    if (go.transform.parent == null)
-                    {
-                        string trimmed = name.TrimStart('/');
-                        int slash = trimmed.IndexOf('/');
-                        if (go.name == trimmed.Substring(0, slash))
-                        {
-                            Transform t = go.transform.Find(trimmed.Substring(slash + 1));
-                            if (t != null && t.gameObject.activeInHierarchy)
-                            {
-                                return t.gameObject;
-                            }
-                        }
-                    }
-                }
-                else if (go.name == name)
+                if (go.activeInHierarchy && go.name == name)
                 {
                     return go;
                 }

@@ -155,11 +155,6 @@ namespace UnityEngine
             }
         }
 
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
-
         /// <summary>On an object from a missing asset, a child past the last is a blank placeholder (missing art).</summary>
         public Transform GetChild(int index)
         {
