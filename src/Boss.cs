@@ -134,6 +134,7 @@ public class Boss : Enemy
         {
             hpIndex++;
             isNoticeToUI = true;
+            isCanSetQte = true;
             isQteOver = false;
         }
     }

@@ -37,6 +37,10 @@ public class GameManager : MonoBehaviour
         {
             Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGongGao);
         }
+        if (showSevenLogin())
+        {
+            Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelSevenLogin);
+        }
     }
     /// <summary>
     /// True while fewer than seven rewards have been claimed and today's reward is still unclaimed.

@@ -384,8 +384,8 @@ namespace Game.Tests
                 panel.QTETime = 3f;
                 Boss boss = (Boss)Enter(BossFoe(), 3f);
                 play.Frames(35);
-                // The notice that starts a QTE (nothing in the code sets it: see the report).
-                boss.isCanSetQte = true;
+                // A hit takes the boss past its QTE level.
+                Hit(boss, HurtType.NormalHurt, boss.curHp * 0.6f);
                 play.Frames(3);
                 Assert.Equal(0f, Time.timeScale);
                 ButtonQTE prompt = panel.tfQteArea.GetComponentInChildren<ButtonQTE>();
@@ -627,7 +627,7 @@ namespace Game.Tests
                 panel.qteButtonTime = new[] { new QTEButtonTime { ContinueTime = 1f } };
                 Boss boss = (Boss)Enter(BossFoe(), 3f);
                 play.Frames(35);
-                boss.isCanSetQte = true;
+                Hit(boss, HurtType.NormalHurt, boss.curHp * 0.6f);
                 play.Frames(3);
                 Assert.Equal(0f, Time.timeScale);
                 play.Frames(40);

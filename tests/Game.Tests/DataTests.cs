@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Host;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -89,7 +90,8 @@ namespace Game.Tests
         {
             using (Play play = new Play(false))
             {
-                Engine.CreateSceneObject("GameStart", typeof(GameStart)).SetActive(true);
+                // The scene as the host starts it with --scene Xml.
+                Scenes.Start(Scenes.Xml);
                 play.Frames(1);
                 for (int id = 10001; id <= 10012; id++)
                 {
@@ -97,9 +99,8 @@ namespace Game.Tests
                 }
                 Assert.Null(Singleton<GoodManager>.mInstance.Get<TestGood>(10013));
 
-                Play.UI.OpenUI(EnumUIType.One);
-                play.Frames(1);
-                Transform parent = Play.UI.GetUIObject(EnumUIType.One).transform.Find("parent");
+                One one = UnityEngine.Object.FindObjectOfType<One>();
+                Transform parent = one.transform.Find("parent");
                 Assert.Equal(12, parent.childCount);
                 Assert.Equal("Sword12", parent.GetChild(11).GetComponent<Image>().sprite.name);
 
@@ -111,7 +112,7 @@ namespace Game.Tests
                 play.Frames(1);
                 Assert.Contains("Log: Sword3", play.Log);
                 Assert.False(Play.IsOpen(EnumUIType.Msg));
-                Assert.True(Play.IsOpen(EnumUIType.One));
+                Assert.True(one.gameObject.activeInHierarchy);
                 Assert.Empty(play.Exceptions);
             }
         }

@@ -8,90 +8,34 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// A chapter played from hero select: loading, intro cutscene, hero, goals, win, death, pause and exit. The level's
-    /// data (LevelManger.levelInfors, SceneManager.sceneBuildings, the hero prefab...) lives in the missing scenes and
-    /// prefabs, so each test sets it on the objects the scene holds, as the scene would have it.
+    /// A chapter played from hero select: loading, intro cutscene, hero, goals, win, death, pause and exit, with the
+    /// level data that the game's scenes and prefabs ship (the host's table and src/Resources).
     /// </summary>
     public class LevelTests
     {
-        private const string ChapterScene = "Chapter1";
-        private static LevelGoal Kill
-        {
-            get { return new LevelGoal { chapterGoalType = ChapterGoalType.EnemyKillCnt, enemyKillCnt = 1 }; }
-        }
-        private float m_CutsceneSeconds = 2;
-        private GameObject m_Birth;
+        private const string ChapterScene = "Chapter0";
 
-        /// <summary>Boots, goes to chapter select and starts chapter 0: after this the intro cutscene plays.</summary>
-        private Play StartLevel(LevelGoal goal, Action data = null)
+        /// <summary>Boots, claims the day's login reward, goes to chapter select and starts chapter 0: after this the
+        /// intro cutscene plays. A test's own goal for the level, and its own scene data, are set as the scenes load.</summary>
+        private static Play StartLevel(LevelGoal goal = null, Action<string> data = null)
         {
             Play play = new Play();
-            if (data != null)
-            {
-                data();
-            }
-            Func<string, Action> host = Engine.SceneBuilder;
-            Engine.SceneBuilder = name => name == ChapterScene ? (Action)BuildChapter : host(name);
-            // Scene data: the stamina cap and regain time of the boot scene's EnargyManager, a full bar.
-            EnargyManager.self.MAX_NUM = 20;
-            EnargyManager.self.REVECT_TIME = 300;
-            EnargyManager.self.CurEnargy = 20;
-            // Prefab data: the boss bar colours of GamePanel and the reward slots of PanelSuccess.
-            Resources.Load<GamePanel>("UI/GamePanel").color = new Color[5];
-            PanelSuccess success = Resources.Load<PanelSuccess>("UI/PanelSuccess");
-            success.Item = Enumerable.Range(0, 5).Select(i => success.transform.Find("Items/Item" + i).GetComponent<Item>()).ToArray();
             Scenes.Loaded = name =>
             {
-                if (name != "Data")
+                if (name == "Data" && goal != null)
                 {
-                    return;
+                    UnityEngine.Object.FindObjectOfType<LevelManger>().levelInfors[0].levelGoals = new[] { goal };
                 }
-                // The "Data" scene's level list and hero prefab.
-                LevelManger levels = UnityEngine.Object.FindObjectOfType<LevelManger>();
-                levels.levelInfors = new[] { new LevelInfor { chapterName = ChapterScene, RecommendPower = new int[3], levelGoals = new[] { goal } } };
-                levels.levelStarsInfors = new[] { new LevelInfor { levelGoals = new[] {
-                    new LevelGoal { chapterGoalType = ChapterGoalType.EnemyKillCnt, enemyKillCnt = 1 },
-                    new LevelGoal { chapterGoalType = ChapterGoalType.NoDead },
-                    new LevelGoal { chapterGoalType = ChapterGoalType.Combo, comboCount = 10 } } } };
-                // The hero prefab's KO skill and its two skill slots.
-                Player hero = Resources.Load<Player>("Prefab/Role0");
-                hero.KOSkills = new[] { new KOSkill() };
-                hero.skills = new CommonSkill[2];
-                UnityEngine.Object.FindObjectOfType<PlayerManager>().rolePrefabs = new[] { hero.gameObject };
+                if (data != null)
+                {
+                    data(name);
+                }
             };
+            play.Do("click PanelSevenLogin.BtnReceive");
             play.Do("click PanelMain.OnClickStart");
             play.Do("click PanelSelectAoteman.OnClickStart");
             play.Do("click PanelSelectChapter.OnClickStart");
             return play;
-        }
-
-        /// <summary>The chapter scene: the host's roots, and the level's building, birth point, doors, intro cinema and
-        /// camera rig, which its sceneBuildings entry and CinemaGameStart point at.</summary>
-        private void BuildChapter()
-        {
-            KeyValuePair<string, Type[]>[] table = Scenes.Table[Scenes.Chapter];
-            GameObject[] roots = table.Select(root => Engine.CreateSceneObject(root.Key, root.Value)).ToArray();
-            roots[Array.FindIndex(table, root => root.Value.Contains(typeof(Camera)))].tag = "MainCamera";
-            SceneManager scene = roots[Array.FindIndex(table, root => root.Value.Contains(typeof(SceneManager)))].GetComponent<SceneManager>();
-            GameObject cinema = Engine.CreateSceneObject("CinemaMgr", typeof(CinemaMgr), typeof(CinemaGameStart));
-            cinema.GetComponent<CinemaMgr>().cutscene.Duration = m_CutsceneSeconds;
-            // The camera rig's follow offsets.
-            CameraManager camera = Engine.CreateSceneObject("CameraManager", typeof(CameraManager)).GetComponent<CameraManager>();
-            camera.originDistance = 10;
-            camera.originHeight = 2;
-            camera.originWidth = 1;
-            cinema.GetComponent<CinemaGameStart>().cameraManager = camera.gameObject;
-            m_Birth = Engine.CreateSceneObject("Building");
-            m_Birth.transform.position = new Vector3(0, 1, 5);
-            Transform[] doors = { m_Birth.transform.Find("Door0"), m_Birth.transform.Find("Door1") };
-            doors[0].position = new Vector3(0, 0, -20);
-            doors[1].position = new Vector3(0, 0, 30);
-            scene.sceneBuildings = new[] { new SceneManager.SceneBuilding { levelId = 0, building = m_Birth,
-                BitthPoint = m_Birth.transform, cinemaMgr = cinema, DoorTFs = doors } };
-            foreach (GameObject root in roots.Concat(new[] { m_Birth }))
-            {
-                root.SetActive(true);
-            }
         }
 
         /// <summary>The hero's animator controller is missing: its death and revive states get their behaviours.</summary>
@@ -112,7 +56,7 @@ namespace Game.Tests
         [Fact]
         public void LoadGameLevel_PlaysTheIntroThenSpawnsTheHeroAndOpensGamePanel()
         {
-            using (Play play = StartLevel(Kill))
+            using (Play play = StartLevel())
             {
                 Assert.Equal(GameState.GameRun, GameManager.Instance.gamestate);
                 Assert.True(Play.IsOpen(EnumUIType.PanelPassCG));
@@ -172,13 +116,16 @@ namespace Game.Tests
         [Fact]
         public void Win_FirstClearRaisesProgressGrantsRewardsAndContinueGoesToHeroSelect()
         {
-            using (Play play = StartLevel(Kill))
+            using (Play play = StartLevel())
             {
                 play.Frames(60);
                 int coins = Payment.Instance.GetItem(ItemIdEnum.JinBi);
                 Assert.Equal(-1, DataManager.Instance.savePassChapterI);
-                // An enemy dies: its kill counts for the goal.
-                LevelManger.Instance.SetEnemyComboNum(EnemyType.ChuShou);
+                // Ten enemies die: the level's goal.
+                for (int i = 0; i < 10; i++)
+                {
+                    LevelManger.Instance.SetEnemyComboNum(EnemyType.ChuShou);
+                }
                 Land(play);
                 Assert.Equal(GameState.Win, GameManager.Instance.gamestate);
                 play.Frames(300);
@@ -204,7 +151,7 @@ namespace Game.Tests
         [Fact]
         public void Death_FreeReviveOnceThenDiamondsByStepsThenFailureAndRepeatGoesToHeroSelect()
         {
-            using (Play play = StartLevel(Kill))
+            using (Play play = StartLevel())
             {
                 play.Frames(60);
                 AddDeathStates();
@@ -252,7 +199,7 @@ namespace Game.Tests
         [Fact]
         public void Pause_StopsTimeCountsPausesAndExitGoesToHeroSelectWithTrialRollback()
         {
-            using (Play play = StartLevel(Kill))
+            using (Play play = StartLevel())
             {
                 play.Frames(60);
                 play.Do("click GamePanel.OnClickPause");
@@ -286,13 +233,7 @@ namespace Game.Tests
         [Fact]
         public void Tutorial_FirstDeathTeachesTheFreeReviveAndEndsWithIt()
         {
-            // Prefab data: the revive lesson of PanelTutorial, and GamePanel's step that asks for it.
-            using (Play play = StartLevel(Kill, () =>
-            {
-                Resources.Load<PanelTutorial>("UI/PanelTutorial").teachStages = new[] { new PanelTutorial.TeachStage {
-                    teachEnum = TeachEnum.GamePanel_ReviveUpgrade, isPause = true, isHideexplainTF = true } };
-                Resources.Load<GamePanel>("UI/GamePanel").tutorialReviveUpgrade.teachEnum = TeachEnum.GamePanel_ReviveUpgrade;
-            }))
+            using (Play play = StartLevel())
             {
                 play.Frames(60);
                 AddDeathStates();
@@ -312,13 +253,20 @@ namespace Game.Tests
         [Fact]
         public void Story_StartDialogPausesUntilSkippedAndSkippingTheIntroStartsTheLevel()
         {
-            m_CutsceneSeconds = 60;
-            // Scene data of StoryDialogMgr: a two-line dialog at the start of chapter 0 (Awake sized the flags to it).
-            using (Play play = StartLevel(Kill, () =>
+            // The test's own scene data: a two-line dialog of StoryDialogMgr at the start of chapter 0 (Awake sized the
+            // flags to it), and an intro long enough to skip.
+            using (Play play = StartLevel(null, name =>
             {
-                StoryDialogMgr.self.storyDialog = new[] { new StroyDialog { chapterI = 0, dialogPath = DialogPath.Path_ChapterStart,
-                    dialogList = new[] { new DialogDetails { dialogTx = "one", delaytime = 60 }, new DialogDetails { dialogTx = "two", delaytime = 60 } } } };
-                StoryDialogMgr.beShowDialogFlag = new int[1];
+                if (name == "Data")
+                {
+                    StoryDialogMgr.self.storyDialog = new[] { new StroyDialog { chapterI = 0, dialogPath = DialogPath.Path_ChapterStart,
+                        dialogList = new[] { new DialogDetails { dialogTx = "one", delaytime = 60 }, new DialogDetails { dialogTx = "two", delaytime = 60 } } } };
+                    StoryDialogMgr.beShowDialogFlag = new int[1];
+                }
+                if (name == ChapterScene)
+                {
+                    UnityEngine.Object.FindObjectOfType<SceneManager>().transform.Find("CinemaMgr/cutscene").GetComponent<CinemaDirector.Cutscene>().Duration = 60;
+                }
             }))
             {
                 Assert.True(Play.IsOpen(EnumUIType.PanelPassCG));
@@ -342,13 +290,14 @@ namespace Game.Tests
         [Fact]
         public void Sound_IntroMusicThenLevelMusicStopsOnDeathAndHeroSelectMusicAfterExit()
         {
-            using (Play play = StartLevel(Kill))
+            using (Play play = StartLevel())
             {
                 AudioSource bg = SoundManager.self.bgAS;
                 Assert.Equal(UnityEngine.Object.FindObjectOfType<CinemaMgr>().bgAC, bg.clip);
                 Assert.True(bg.isPlaying);
                 play.Frames(60);
-                Assert.Equal(SoundManager.self.bg_fight, bg.clip);
+                // The level's own fight music.
+                Assert.Equal(LevelManger.Instance.levelInfors[0].level_bgfight, bg.clip);
                 Assert.True(bg.isPlaying);
                 AddDeathStates();
                 Player.Instance.SetDead(true);
@@ -366,7 +315,7 @@ namespace Game.Tests
         [Fact]
         public void Camera_FollowsTheHeroAtItsOffsetsAndAShakeDiesDown()
         {
-            using (Play play = StartLevel(Kill))
+            using (Play play = StartLevel())
             {
                 play.Frames(60);
                 CameraManager camera = CameraManager.Instance;

@@ -37,6 +37,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGiftCodeTypedOnTheCodePageIsSentAndItsRefusalShowsTheCodeErrorText()
+        {
+            using (Play play = new Play())
+            {
+                PanelMain main = Play.Panel<PanelMain>(EnumUIType.PanelMain);
+                play.Do("click PanelMain.OnClickConvert");
+                play.Do("type cdkeyInput GIFT2026");
+                play.Do("tap sure");
+                // The SDK stand-in refuses every code.
+                Assert.Contains("Log: GMGSDK.getCDKey(GIFT2026)", play.Log);
+                Assert.False(main.panelCode.gameObject.activeSelf);
+                Assert.True(main.activityRect.gameObject.activeSelf);
+                Assert.Equal("Invalid code", main.activityText.text);
+
+                // An empty field is sent as it is.
+                play.Do("click PanelMain.OnClickConvert");
+                play.Do("type cdkeyInput");
+                play.Do("tap sure");
+                Assert.Contains("Log: GMGSDK.getCDKey()", play.Log);
+                Assert.Empty(play.Exceptions);
+            }
+        }
+
+        [Fact]
         public void EscapeGoesBackOneScreenAndQuitsFromTheMainMenu()
         {
             using (Play play = new Play())
@@ -231,11 +255,8 @@ namespace Game.Tests
                 Payment.Instance.AddItem(ItemIdEnum.JinBi, 300);
                 Assert.Equal(Payment.Instance.GetItem(ItemIdEnum.ZuanShi).ToString(), top.diamondTX.text);
                 Assert.Equal(Payment.Instance.GetItem(ItemIdEnum.JinBi).ToString(), top.coinsTX.text);
-                // The stamina cap and regain time are scene data of EnargyManager.
-                EnargyManager.self.MAX_NUM = 30;
-                EnargyManager.self.REVECT_TIME = 300;
                 EnargyManager.self.CurEnargy = 5;
-                Assert.Equal("5/30", top.enargyTX.text);
+                Assert.Equal("5/20", top.enargyTX.text);
 
                 // Each screen opens the bar again with its own page name for the shop logs.
                 play.Do("click PanelSelectAoteman.OnClickWeapon");
@@ -264,6 +285,10 @@ namespace Game.Tests
                 Assert.True(Play.IsOpen(EnumUIType.PanelGongGao));
                 Assert.True(Play.IsOpen(EnumUIType.PanelMain));
 
+                // The day's login reward opened over it, and back closes that first.
+                play.Do("key Escape");
+                Assert.False(Play.IsOpen(EnumUIType.PanelSevenLogin));
+                Assert.True(Play.IsOpen(EnumUIType.PanelGongGao));
                 play.Do("key Escape");
                 Assert.False(Play.IsOpen(EnumUIType.PanelGongGao));
                 Assert.True(Play.IsOpen(EnumUIType.PanelMain));

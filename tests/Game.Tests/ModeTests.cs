@@ -43,8 +43,7 @@ namespace Game.Tests
             {
                 play.Do("click PanelMain.OnClickStart");
                 play.Do("click PanelSelectAoteman.OnClickStart");
-                // Level data of the "Data" scene's LevelManger; the level scene itself is not built here.
-                LevelManger.Instance.levelInfors = new[] { new LevelInfor { chapterName = "Boss0" }, new LevelInfor { chapterName = "Boss1" } };
+                // The level scene itself is not built here.
                 string loaded = null;
                 Engine.SceneBuilder = name => () => loaded = name;
                 // Nothing in code opens the panel; its button on the chapter screen would.
@@ -53,7 +52,7 @@ namespace Game.Tests
 
                 DataTests.Tap(Play.Panel<BtnControlBossChallenge>(EnumUIType.PanelBossChallenge).btnCharacter[1].gameObject);
                 play.Frames(150);
-                Assert.Equal("Boss1", loaded);
+                Assert.Equal("Chapter1", loaded);
                 Assert.Equal(GameState.GameRun, GameManager.Instance.gamestate);
                 Assert.Contains("panel opened: PanelLoading", play.Output.ToString());
                 Assert.False(Play.IsOpen(EnumUIType.PanelSelectChapter));
@@ -102,9 +101,7 @@ namespace Game.Tests
         {
             using (Play play = new Play())
             {
-                // Stamina data of the scene's EnargyManager; one point left.
-                EnargyManager.self.MAX_NUM = 20;
-                EnargyManager.self.REVECT_TIME = 300;
+                // One point of stamina left.
                 EnargyManager.self.CurEnargy = 1;
                 // PanelSweep sits on the chapter goal panel, which has no class of its own; its reward cells
                 // (ten rows of five Items) are scene wiring.

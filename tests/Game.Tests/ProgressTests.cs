@@ -11,20 +11,13 @@ namespace Game.Tests
     /// <summary>Hero, weapon and skill upgrades, chapter choice, stamina, daily rewards and the save data.</summary>
     public class ProgressTests
     {
-        private const int MaxStamina = 30;
+        /// <summary>The stamina cap and regeneration time that the boot scene's EnargyManager holds.</summary>
+        private const int MaxStamina = 20;
         private const int RegenSeconds = 300;
 
-        /// <summary>Boots as Play does, with EnargyManager's cap and regeneration time set before its first frame, as
-        /// the boot scene's inspector holds them (missing scene data).</summary>
         private static Play Boot(string folder = null)
         {
-            Play play = new Play(false, folder);
-            Scenes.Start();
-            EnargyManager energy = (EnargyManager)UnityEngine.Object.FindObjectOfType(typeof(EnargyManager));
-            energy.MAX_NUM = MaxStamina;
-            energy.REVECT_TIME = RegenSeconds;
-            play.Frames(Session.SettleFrames * 3);
-            return play;
+            return new Play(true, folder);
         }
 
         /// <summary>Quits (PlayerPrefs written) and boots again on the same folder.</summary>
@@ -113,25 +106,22 @@ namespace Game.Tests
         {
             using (Play first = Boot())
             {
-                // The prices of weapons 1 and 2 and the descriptions are inspector data of the PanelWeapon prefab (missing).
-                PanelWeapon prefab = Resources.Load<PanelWeapon>("UI/PanelWeapon");
-                prefab.weaponCost = new[] { new CostItemNum { itemType = ItemIdEnum.JinBi, num = 500 }, new CostItemNum { itemType = ItemIdEnum.ZuanShi, num = 50 } };
-                prefab.scribe = new[] { "", "", "" };
+                // The PanelWeapon prefab prices weapon 1 at 4500 coins and weapon 2 at 100 diamonds.
                 int stageUpPrice = ConfigData.Instance().equipConfigData[0][1][10].costCoin;
-                Payment.Instance.AddItem(ItemIdEnum.JinBi, 600 + stageUpPrice);
+                Payment.Instance.AddItem(ItemIdEnum.JinBi, 4600 + stageUpPrice);
                 first.Do("click PanelMain.OnClickStart");
                 first.Do("click PanelSelectAoteman.OnClickWeapon");
                 first.Do("click PanelWeapon.OnClickBuy False");
                 first.Do("click PanelWeapon.OnClickBuy False");
                 // Level 1 -> 2 is free, level 2 -> 3 costs the 100 coins of row 2.
                 Assert.Equal(3, (int)Hero.saveWeapons[0].weaponLevel);
-                Assert.Equal(500 + stageUpPrice, Coins);
+                Assert.Equal(4500 + stageUpPrice, Coins);
                 // At level 10 weapon 0 goes up a stage instead, for the coins of its level-10 row.
                 Hero.saveWeapons[0].weaponLevel = 10;
                 first.Do("click PanelWeapon.OnClickBuy False");
                 Assert.Equal(2, (int)Hero.saveWeapons[0].weaponStageI);
                 Assert.Equal(1, (int)Hero.saveWeapons[0].weaponLevel);
-                Assert.Equal(500, Coins);
+                Assert.Equal(4500, Coins);
                 first.Do("click PanelWeapon.OnClickChangeWeapon 1");
                 first.Do("click PanelWeapon.OnClickBuy True");
                 Assert.True((bool)Hero.saveWeapons[1].isHave);
@@ -157,10 +147,6 @@ namespace Game.Tests
         {
             using (Play first = Boot())
             {
-                // The hero and skill texts are inspector data of the PanelSkill prefab (missing).
-                PanelSkill prefab = Resources.Load<PanelSkill>("UI/PanelSkill");
-                prefab.stringFeature = new[] { "" };
-                prefab.stringSkillDescribe = new[] { "", "" };
                 Payment.Instance.AddItem(ItemIdEnum.JinBi, 200);
                 Payment.Instance.AddItem(ItemIdEnum.XingZhiChen, 10);
                 first.Do("click PanelMain.OnClickStart");
@@ -190,31 +176,11 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>LevelManger's level list is inspector data of the "Data" scene (missing): one plain level a chapter; the
-        /// chapter card's four reward slots are children of the PanelSelectChapter prefab (missing).</summary>
-        private static List<string> FillLevelsOnLoad()
+        /// <summary>The scenes loaded from now on, in order.</summary>
+        private static List<string> RecordLoads()
         {
             List<string> loaded = new List<string>();
-            Scenes.Loaded = name =>
-            {
-                loaded.Add(name);
-                if (name == "Data")
-                {
-                    LevelManger levels = UnityEngine.Object.FindObjectOfType<LevelManger>();
-                    levels.levelInfors = Enumerable.Range(0, 20).Select(i => new LevelInfor
-                    {
-                        chapterName = "Chapter" + i,
-                        RecommendPower = new int[3],
-                        levelGoals = new[] { new LevelGoal { chapterGoalType = ChapterGoalType.NoDead } },
-                    }).ToArray();
-                    levels.levelStarsInfors = Enumerable.Range(0, 20).Select(i => new LevelInfor
-                    {
-                        levelGoals = Enumerable.Repeat(new LevelGoal { chapterGoalType = ChapterGoalType.NoDead }, 3).ToArray(),
-                    }).ToArray();
-                    Resources.Load<PanelSelectChapter>("UI/PanelSelectChapter").chapterInfo.items = Enumerable.Range(0, 4)
-                        .Select(i => Engine.CreateSceneObject("Item" + i, typeof(Item)).GetComponent<Item>()).ToArray();
-                }
-            };
+            Scenes.Loaded = loaded.Add;
             return loaded;
         }
 
@@ -223,7 +189,7 @@ namespace Game.Tests
         {
             using (Play play = Boot())
             {
-                List<string> loaded = FillLevelsOnLoad();
+                List<string> loaded = RecordLoads();
                 // Chapters 0 to 2 passed: chapter select offers chapter 3.
                 DataManager.Instance.passChapters[0] = 2;
                 play.Do("click PanelMain.OnClickStart");
@@ -245,7 +211,7 @@ namespace Game.Tests
         {
             using (Play play = Boot())
             {
-                List<string> loaded = FillLevelsOnLoad();
+                List<string> loaded = RecordLoads();
                 // Chapters 0 to 2 passed on the first two difficulties, none on the third.
                 DataManager.Instance.passChapters = new[] { 2, 2, -1 };
                 play.Do("click PanelMain.OnClickStart");
@@ -278,7 +244,6 @@ namespace Game.Tests
         {
             using (Play play = Boot())
             {
-                FillLevelsOnLoad();
                 play.Do("click PanelMain.OnClickStart");
                 play.Do("click PanelSelectAoteman.OnClickStart");
                 play.Do("click PanelSelectChapter.OnClickStart");
@@ -295,15 +260,15 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(3 * RegenSeconds + 10, 23)]
+        [InlineData(3 * RegenSeconds + 10, 13)]
         [InlineData(100 * RegenSeconds, MaxStamina)]
         public void StaminaRegainsOnePointPerRegenTimeWhileClosedUpToTheCap(int secondsPassed, int expected)
         {
             using (Play first = Boot())
             {
                 Assert.Equal(MaxStamina, EnargyManager.self.CurEnargy);
-                // 20 points left, the regeneration timer started secondsPassed ago.
-                PlayerPrefs.SetInt("curEnargy", 20);
+                // 10 points left, the regeneration timer started secondsPassed ago.
+                PlayerPrefs.SetInt("curEnargy", 10);
                 PlayerPrefs.SetString("startEnargyTime", DateTime.Now.AddSeconds(-secondsPassed).ToString());
                 PlayerPrefs.SetString("beEnaryTime", "1");
                 using (Play play = Restart(first))
@@ -333,41 +298,22 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>The day rewards are inspector data of the PanelSevenLogin prefab, which also holds the back button's
-        /// script (missing); no code opens the panel, so the test opens it as its missing opener would.</summary>
-        private static void OpenSevenLogin(Play play)
-        {
-            PanelSevenLogin prefab = Resources.Load<PanelSevenLogin>("UI/PanelSevenLogin");
-            prefab.rewardDatas = Enumerable.Range(1, 7).Select(day => new PanelSevenLogin.RewardDatas { itemType = ItemIdEnum.JinBi, rewardNums = day * 100 }).ToArray();
-            if (prefab.GetComponent<PanelSevenDayBack>() == null)
-            {
-                prefab.gameObject.AddComponent<PanelSevenDayBack>();
-            }
-            Play.UI.OpenUI(EnumUIType.PanelSevenLogin);
-            play.Frames(1);
-        }
-
         [Fact]
-        public void SevenDayLoginGrantsOneRewardPerCalendarDay()
+        public void SevenDayLoginOpensOverTheMainMenuAndGrantsOneRewardPerCalendarDay()
         {
             using (Play first = Boot())
             {
-                Assert.True(GameManager.Instance.showSevenLogin());
-                OpenSevenLogin(first);
+                Assert.True(Play.IsOpen(EnumUIType.PanelSevenLogin));
                 first.Do("click PanelSevenLogin.BtnReceive");
-                Assert.Equal(100, Coins);
+                // Day 1 of the prefab's rewards: 2000 coins.
+                Assert.Equal(2000, Coins);
                 Assert.False(Play.IsOpen(EnumUIType.PanelSevenLogin));
                 Assert.True(Play.IsOpen(EnumUIType.PanelMain));
-                Assert.False(GameManager.Instance.showSevenLogin());
-                OpenSevenLogin(first);
-                first.Do("click PanelSevenLogin.BtnReceive");
-                Assert.Equal(100, Coins);
-                Assert.False(Play.IsOpen(EnumUIType.PanelSevenLogin));
                 Assert.Empty(first.Exceptions);
                 using (Play play = Restart(first))
                 {
                     Assert.Equal(1, PlayerPrefs.GetInt("testA"));
-                    Assert.False(GameManager.Instance.showSevenLogin());
+                    Assert.False(Play.IsOpen(EnumUIType.PanelSevenLogin));
                 }
             }
         }
@@ -375,27 +321,32 @@ namespace Game.Tests
         [Fact]
         public void SevenDayLoginOffersTheNextDayAndStartsAgainTheDayAfterTheSeventhClaim()
         {
-            using (Play play = Boot())
+            using (Play first = Boot())
             {
-                // Three days claimed, the last one yesterday: day 4's reward is offered.
+                // Three days claimed, the last one yesterday: day 4's reward (5000 coins) is offered.
                 int yesterday = DateTime.Now.AddDays(-1).DayOfYear;
                 PlayerPrefs.SetInt("testA", 3);
                 PlayerPrefs.SetInt("saveGetLoginRewardDay", yesterday);
-                Assert.True(GameManager.Instance.showSevenLogin());
-                OpenSevenLogin(play);
-                play.Do("click PanelSevenLogin.BtnReceive");
-                Assert.Equal(400, Coins);
-                Assert.Equal(4, PlayerPrefs.GetInt("testA"));
-                // All seven claimed, the last today: nothing; the last yesterday: a new cycle from day 1.
-                PlayerPrefs.SetInt("testA", 7);
-                Assert.False(GameManager.Instance.showSevenLogin());
-                PlayerPrefs.SetInt("saveGetLoginRewardDay", yesterday);
-                Assert.True(GameManager.Instance.showSevenLogin());
-                Assert.True(GameManager.Instance.beGetFirstSevenDay);
-                OpenSevenLogin(play);
-                play.Do("click PanelSevenLogin.BtnReceive");
-                Assert.Equal(500, Coins);
-                Assert.Equal(1, PlayerPrefs.GetInt("testA"));
+                using (Play play = Restart(first))
+                {
+                    play.Do("click PanelSevenLogin.BtnReceive");
+                    Assert.Equal(5000, Coins);
+                    Assert.Equal(4, PlayerPrefs.GetInt("testA"));
+                    // All seven claimed, the last today: nothing; the last yesterday: a new cycle from day 1.
+                    PlayerPrefs.SetInt("testA", 7);
+                    using (Play today = Restart(play))
+                    {
+                        Assert.False(Play.IsOpen(EnumUIType.PanelSevenLogin));
+                        PlayerPrefs.SetInt("saveGetLoginRewardDay", yesterday);
+                        using (Play next = Restart(today))
+                        {
+                            Assert.True(GameManager.Instance.beGetFirstSevenDay);
+                            next.Do("click PanelSevenLogin.BtnReceive");
+                            Assert.Equal(7000, Coins);
+                            Assert.Equal(1, PlayerPrefs.GetInt("testA"));
+                        }
+                    }
+                }
             }
         }
 

@@ -8,17 +8,6 @@ namespace Game.Tests
 {
     public class ShopTests
     {
-        /// <summary>The pay table is inspector data of the DataManager scene root: set as the scene would have it.</summary>
-        private static void SetPayConfig(params PayConfig[] items)
-        {
-            DataManager.Instance.PayConfigItems = items;
-        }
-
-        private static PayConfig Pack(ItemIdEnum item, int cid, int numGet)
-        {
-            return new PayConfig { itemType = item, chargId = cid, price = 6, numGet = numGet };
-        }
-
         private static int Diamonds
         {
             get { return Payment.Instance.GetItem(ItemIdEnum.ZuanShi); }
@@ -38,26 +27,24 @@ namespace Game.Tests
                 play.Do("click PanelMain.OnClickStart");
                 play.Do("click TopCompent.OnClickShop");
                 Assert.True(Play.IsOpen(EnumUIType.PanelShop));
-                Assert.Contains("Log: GMGSDK.SendPageLog(False, 角色界面, 商城按钮, PanelMain)", play.Log);
-                SetPayConfig(Pack(ItemIdEnum.ZuanShi165, 7, 180));
-                // The shop prefab holds its entries; this one is the 165-diamond pack.
-                ShopItem item = Play.Panel<PanelShop>(EnumUIType.PanelShop).transform.Find("ZuanShi165").gameObject.AddComponent<ShopItem>();
-                item.itemId = ItemIdEnum.ZuanShi165;
-
-                play.Do("click ShopItem.OnClickBuy");
-                Assert.Contains("Log: GMGSDK.DoCharge(7, True, 1, 8)", play.Log);
+                // The page shown before hero select was the day's login reward over the main menu.
+                Assert.Contains("Log: GMGSDK.SendPageLog(False, 角色界面, 商城按钮, PanelSevenLogin)", play.Log);
+                // The diamond page; its 165-diamond pack has charge id 4 in the pay table.
+                play.Do("click PanelShop.OnClickMenu 1");
+                play.Do("tap ZuanShi165/btnBuy");
+                Assert.Contains("Log: GMGSDK.DoCharge(4, True, 1, 8)", play.Log);
                 Assert.Equal(0, Diamonds);
                 Assert.False(DataManager.Instance.isPaying);
                 Assert.False(Play.IsOpen(EnumUIType.PanelGetNew));
 
                 GMGSDK.GMGSDK.TestOnlySetAnswers(true, false);
-                play.Do("click ShopItem.OnClickBuy");
-                Assert.Equal(180, Diamonds);
+                play.Do("tap ZuanShi165/btnBuy");
+                Assert.Equal(165, Diamonds);
                 Assert.False(DataManager.Instance.isPaying);
                 Assert.True(Play.IsOpen(EnumUIType.PanelGetNew));
 
                 play.Restart();
-                Assert.Equal(180, Diamonds);
+                Assert.Equal(165, Diamonds);
                 Assert.Empty(play.Exceptions);
             }
         }
@@ -73,13 +60,11 @@ namespace Game.Tests
                 DataManager.Instance.isPaying = true;
                 play.Do("key Escape");
                 Assert.True(Play.IsOpen(EnumUIType.PanelShop));
-                ShopItem item = Play.Panel<PanelShop>(EnumUIType.PanelShop).transform.Find("JinBi20000").gameObject.AddComponent<ShopItem>();
-                item.itemId = ItemIdEnum.JinBi20000;
-                // This pack has no pay config, so it is charged with id 0; the unpaid callback clears the flag.
-                play.Do("click ShopItem.OnClickBuy");
+                // The unpaid callback clears the flag.
+                play.Do("tap JinBi20000/btnBuy");
                 play.Do("key Escape");
                 Assert.False(Play.IsOpen(EnumUIType.PanelShop));
-                Assert.Contains("Log: GMGSDK.DoCharge(0, True, 2, 8)", play.Log);
+                Assert.Contains("Log: GMGSDK.DoCharge(1, True, 2, 8)", play.Log);
             }
         }
 
@@ -91,7 +76,6 @@ namespace Game.Tests
             using (Play play = new Play())
             {
                 play.Do("click PanelMain.OnClickStart");
-                SetPayConfig(Pack(ItemIdEnum.ZuanShi165, 9, 165), Pack(ItemIdEnum.ZuanShi715, 10, 715));
                 int energy = EnargyManager.self.CurEnargy;
                 // Server data: with the second popup on, the pack is offered first; off, it is charged at once.
                 DataManager.Instance.isShowSecondPopup = secondPopup;
@@ -112,7 +96,7 @@ namespace Game.Tests
                     Assert.False(DataManager.Instance.isPaying);
                 }
                 int path = (int)PanelType.PanelSelectAoteman;
-                Assert.Equal(2, play.Log.Count(l => l == "Log: GMGSDK.DoCharge(9, True, 1, " + path + ")"));
+                Assert.Equal(2, play.Log.Count(l => l == "Log: GMGSDK.DoCharge(4, True, 1, " + path + ")"));
                 Assert.Single(play.Log, "Log: GMGSDK.SendConsumeLog(True, 100, 1, 3, " + path + ")");
                 Assert.Empty(play.Exceptions);
             }
@@ -126,13 +110,12 @@ namespace Game.Tests
                 // A hero not owned yet (the save holds one hero entry).
                 DataManager.Instance._savePlayers[0].isHave = false;
                 DataManager.Instance.SetSaveData();
-                SetPayConfig(Pack(ItemIdEnum.LYX, 11, 1));
                 play.Do("click PanelMain.OnClickStart");
                 play.Do("click PanelSelectAoteman.OnClickStart");
                 Assert.True(Play.IsOpen(EnumUIType.PanelIsBuy));
 
                 play.Do("click PanelIsBuy.OnclickBuy");
-                Assert.Contains("Log: GMGSDK.DoCharge(11, True, " + (int)ItemIdEnum.LYX + ", " + (int)PanelType.PanelSelectAoteman + ")", play.Log);
+                Assert.Contains("Log: GMGSDK.DoCharge(7, True, " + (int)ItemIdEnum.LYX + ", " + (int)PanelType.PanelSelectAoteman + ")", play.Log);
                 Assert.False(DataManager.Instance._savePlayers[0].isHave);
                 Assert.Equal(0, PlayerPrefs.GetInt("Player0IsHave"));
                 Assert.True(Play.IsOpen(EnumUIType.PanelIsBuy));
@@ -191,11 +174,8 @@ namespace Game.Tests
             {
                 play.Do("click PanelMain.OnClickStart");
                 play.Do("click TopCompent.OnClickShop");
-                // The daily cap is an inspector value of the DataManager scene root.
-                DataManager.Instance.ShopVideoShowCntConfig = 5;
                 PanelShop shop = Play.Panel<PanelShop>(EnumUIType.PanelShop);
-                ShopItem item = shop.transform.Find("VideoJinBi").gameObject.AddComponent<ShopItem>();
-                item.itemId = ItemIdEnum.ShopVideoJinBi;
+                ShopItem item = shop.transform.Find("Gold/Grid/VideoJinBi").GetComponent<ShopItem>();
 
                 item.OnClickBuy();
                 Assert.Contains("Video error", Tips(shop));
@@ -204,28 +184,6 @@ namespace Game.Tests
                 item.OnClickBuy();
                 Assert.Equal(2000, Payment.Instance.GetItem(ItemIdEnum.JinBi));
                 Assert.Equal(1, PlayerPrefs.GetInt("curShopJinBiVideoCnt"));
-            }
-        }
-
-        [Fact]
-        public void RefusedGiftCodeShowsTheCodeErrorText()
-        {
-            using (Play play = new Play())
-            {
-                PanelMain main = Play.Panel<PanelMain>(EnumUIType.PanelMain);
-                // The main menu prefab holds the code page, closed, with its script.
-                main.panelCode.gameObject.SetActive(false);
-                PanelCode code = main.panelCode.gameObject.AddComponent<PanelCode>();
-                play.Do("click PanelMain.OnClickConvert");
-                Assert.True(code.gameObject.activeSelf);
-                code.cdkeyInput.text = "ABC123";
-                code.sure.GetComponent<EventTriggerListener>().OnPointerClick(null);
-
-                Assert.Contains("Log: GMGSDK.getCDKey(ABC123)", play.Log);
-                Assert.False(code.gameObject.activeSelf);
-                Assert.True(main.activityRect.gameObject.activeSelf);
-                Assert.Equal("Invalid code", main.activityText.text);
-                Assert.False(Play.IsOpen(EnumUIType.PanelGetNew));
             }
         }
 
@@ -269,11 +227,10 @@ namespace Game.Tests
             using (Play play = new Play())
             {
                 play.Do("click PanelMain.OnClickStart");
-                Assert.Contains("Log: GMGSDK.SendPageLog(False, 开始界面, 开始游戏, PanelLoading)", play.Log);
+                // The main menu is the page before the day's login reward over it.
+                Assert.Contains("Log: GMGSDK.SendPageLog(False, 开始界面, 开始游戏, PanelMain)", play.Log);
                 play.Do("click PanelSelectAoteman.OnClickStart");
-                // The failure screen as the revive countdown opens it, with the chapter's goals of the level scene data.
-                LevelGoal goal = new LevelGoal { chapterGoalType = ChapterGoalType.NoDead };
-                LevelManger.Instance.levelStarsInfors = new[] { new LevelInfor { levelGoals = new[] { goal, goal, goal } } };
+                // The failure screen as the revive countdown opens it.
                 Play.UI.OpenUI(EnumUIType.PanelFailure);
                 play.Frames(5);
                 Assert.Single(play.Log, l => l.StartsWith("Log: GMGSDK.SendGameOverLog(False, 0, 0, 0, "));

@@ -68,18 +68,30 @@ namespace UnityEngine
             Input.s_Queued.Add(key);
         }
 
-        /// <summary>Makes a scene root as the engine's loader makes it from the (missing) scene asset: the scripts get
-        /// their serialized fields. The root is inactive until the caller activates it, so that every root of a scene
-        /// exists before the first Awake.</summary>
+        /// <summary>A scene root whose scene holds no values for it.</summary>
         public static GameObject CreateSceneObject(string name, params Type[] scripts)
+        {
+            return CreateSceneObject(name, null, scripts);
+        }
+
+        /// <summary>Makes a scene root as the engine's loader makes it from the (missing) scene asset: the scripts get
+        /// their serialized fields, with the values that the scene's data (a node of AssetData, or null) holds. The
+        /// root is inactive until the caller activates it, so that every root of a scene exists before the first
+        /// Awake.</summary>
+        public static GameObject CreateSceneObject(string name, string data, params Type[] scripts)
         {
             GameObject go = new GameObject(name, false, true);
             go.m_FromMissingAsset = true;
+            if (data != null)
+            {
+                AssetData.Build(go, data);
+            }
             go.m_ActiveSelf = false;
             foreach (Type script in scripts)
             {
                 go.AddComponent(script);
             }
+            AssetData.AddScripts(go);
             return go;
         }
 
@@ -130,7 +142,8 @@ namespace UnityEngine
             s_Objects.Add(go);
         }
 
-        internal static List<GameObject> SceneObjects()
+        /// <summary>The objects of the loaded scenes (and the objects made since), in the order they were made.</summary>
+        public static List<GameObject> SceneObjects()
         {
             List<GameObject> live = new List<GameObject>(s_Objects.Count);
             foreach (GameObject go in s_Objects)

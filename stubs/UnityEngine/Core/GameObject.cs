@@ -14,6 +14,8 @@ namespace UnityEngine
         /// <summary>Made from a missing asset (a scene root, a Resources placeholder or a clone of one): scripts
         /// added to it get placeholders for their serialized references, as the engine's loader would.</summary>
         internal bool m_FromMissingAsset;
+        /// <summary>The missing asset's data for this object (its scripts' values), if the asset has any.</summary>
+        internal AssetData m_Data;
         private string m_Tag = "Untagged";
 
         public int layer;

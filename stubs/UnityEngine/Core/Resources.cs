@@ -99,6 +99,12 @@ namespace UnityEngine
             GameObject prefab = new GameObject(name, true, true);
             prefab.m_FromMissingAsset = true;
             s_Loaded[key] = prefab;
+            string data = FindFile(path + ".prefab");
+            if (data != null)
+            {
+                AssetData.Build(prefab, File.ReadAllText(data, Encoding.UTF8));
+                AssetData.AddScripts(prefab);
+            }
             return prefab;
         }
 

@@ -73,6 +73,7 @@ namespace UnityEngine
 
         internal static void InitFields(Component c, bool placeholders)
         {
+            AssetData.Apply(c);
             foreach (FieldInfo f in SerializedFields(c.GetType()))
             {
                 object value = f.GetValue(c);
@@ -109,6 +110,15 @@ namespace UnityEngine
                         art.SetValue(typeof(Object).IsAssignableFrom(element) ? Placeholder(owner, name + i, element) : Init(element, null, owner, name + i, depth + 1), i);
                     }
                     return art;
+                }
+                if (value != null && depth < MaxDepth && !element.IsValueType && IsPlainData(element))
+                {
+                    // Each record of the array is a record of the asset, blanks and all.
+                    Array records = (Array)value;
+                    for (int i = 0; i < records.Length; i++)
+                    {
+                        records.SetValue(Init(element, records.GetValue(i), owner, name + i, depth + 1), i);
+                    }
                 }
                 return value ?? Array.CreateInstance(element, 0);
             }
