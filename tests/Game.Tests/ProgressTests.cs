@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Host;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Game.Tests
@@ -355,10 +354,8 @@ namespace Game.Tests
         {
             using (Play first = Boot())
             {
-                // PanelMain's online-gift page carries PaneOnline in the missing prefab.
                 Transform page = Play.Panel<PanelMain>(EnumUIType.PanelMain).panelOnline;
-                PaneOnline online = page.gameObject.AddComponent<PaneOnline>();
-                ExecuteEvents.Execute(online.getRewards, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+                first.Do("tap panelOnline/getRewards");
                 Assert.Equal(200, Coins);
                 Assert.False(page.gameObject.activeSelf);
                 using (Play play = Restart(first))
