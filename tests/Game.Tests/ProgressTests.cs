@@ -239,6 +239,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FirstChapterSelectTeachesStartAndTappingItEndsTheLessonAndFreesEscape()
+        {
+            using (Play play = Boot())
+            {
+                List<string> loaded = RecordLoads();
+                play.Do("click PanelMain.OnClickStart");
+                play.Do("click PanelSelectAoteman.OnClickStart");
+                PanelTutorial lesson = Play.Panel<PanelTutorial>(EnumUIType.PanelTutorial);
+                Assert.True(lesson.isTeaching);
+                Assert.Equal("Tap Start to play the chapter", lesson.explainText.text);
+                // The lesson holds the back key.
+                play.Do("key Escape");
+                Assert.True(Play.IsOpen(EnumUIType.PanelSelectChapter));
+
+                play.Do("tap PanelSelectChapter/btnStart");
+                Assert.False(Play.IsOpen(EnumUIType.PanelTutorial));
+                Assert.Equal("Chapter0", loaded.Last());
+                play.Do("click PanelPassCG.OnClickPassCG");
+                play.Do("click GamePanel.OnClickPause");
+                play.Do("click GamePanel.OnClickExitSure");
+                play.Do("key Escape");
+                Assert.True(Play.IsOpen(EnumUIType.PanelMain));
+                Assert.Empty(play.Exceptions);
+            }
+        }
+
+        [Fact]
         public void RepeatAfterFailurePutsBackTheLevelATrialHeroHadBeforeTheLevel()
         {
             using (Play play = Boot())
