@@ -206,11 +206,6 @@ namespace Host
             {
                 return;
             }
-            if (EventSystem.current == null)
-            {
-                m_Out.WriteLine("no EventSystem: a tap reaches nothing");
-                return;
-            }
             for (Transform t = go.transform; t != null; t = t.parent)
             {
                 if (ExecuteEvents.Execute(t.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler))

@@ -40,14 +40,14 @@ namespace Game.Tests
             DataManager.Instance.selectChapterI = 0;
             GameManager.Instance.gamestate = GameState.GameRun;
 
-            GameObject camera = Engine.CreateSceneObject("Main Camera", typeof(Camera));
+            GameObject camera = Engine.CreateSceneObject("Main Camera", null, typeof(Camera));
             camera.tag = "MainCamera";
-            GameObject rig = Engine.CreateSceneObject("CameraManager", typeof(CameraManager));
-            GameObject cinema = Engine.CreateSceneObject("CinemaMgr", typeof(CinemaMgr), typeof(CinemaGameStart));
+            GameObject rig = Engine.CreateSceneObject("CameraManager", null, typeof(CameraManager));
+            GameObject cinema = Engine.CreateSceneObject("CinemaMgr", null, typeof(CinemaMgr), typeof(CinemaGameStart));
             cinema.GetComponent<CinemaGameStart>().cameraManager = rig;
-            GameObject combo = Engine.CreateSceneObject("Combo", typeof(Combo));
-            GameObject building = Engine.CreateSceneObject("Building");
-            GameObject manager = Engine.CreateSceneObject("SceneManager", typeof(SceneManager));
+            GameObject combo = Engine.CreateSceneObject("Combo", null, typeof(Combo));
+            GameObject building = Engine.CreateSceneObject("Building", null);
+            GameObject manager = Engine.CreateSceneObject("SceneManager", null, typeof(SceneManager));
             manager.GetComponent<SceneManager>().sceneBuildings = new[] { new SceneManager.SceneBuilding { levelId = 0, building = building,
                 BitthPoint = building.transform, cinemaMgr = cinema, DoorTFs = new[] { Point(-20f), Point(20f) } } };
             foreach (GameObject root in new[] { camera, combo, building, manager })
@@ -61,7 +61,7 @@ namespace Game.Tests
         /// <summary>A marker of the scene (a door, a spawn or path point) at z, y.</summary>
         private static Transform Point(float z, float y = 0f)
         {
-            GameObject point = Engine.CreateSceneObject("Point");
+            GameObject point = Engine.CreateSceneObject("Point", null);
             point.transform.position = new Vector3(0f, y, z);
             return point.transform;
         }
@@ -209,7 +209,7 @@ namespace Game.Tests
         /// <summary>A fight room with its two doors and waves, as a chapter holds it.</summary>
         private static EnemyCreat Room(params EnemyCreat.Wave[] waves)
         {
-            GameObject room = Engine.CreateSceneObject("EnemyCreat", typeof(EnemyCreat));
+            GameObject room = Engine.CreateSceneObject("EnemyCreat", null, typeof(EnemyCreat));
             EnemyCreat creat = room.GetComponent<EnemyCreat>();
             creat.DoorTFs = new[] { Point(-10f), Point(10f) };
             creat.EnemyWaves = waves;
@@ -340,7 +340,7 @@ namespace Game.Tests
                 Assert.False(hero.isLookRight);
 
                 Enemy foe = Enter(Foe<Enemy>(EnemyType.ChuShou), hero.transform.position.z - 2f);
-                GameObject wall = Engine.CreateSceneObject("Block", typeof(BoxCollider), typeof(BlockCollider));
+                GameObject wall = Engine.CreateSceneObject("Block", null, typeof(BoxCollider), typeof(BlockCollider));
                 wall.SetActive(true);
                 play.Frames(35);
                 BtnControlGame buttons = UIManager.mInstance.panelGame.GetComponent<BtnControlGame>();
@@ -467,7 +467,7 @@ namespace Game.Tests
         {
             using (Play play = Level())
             {
-                GameObject path = Engine.CreateSceneObject("SpringPath", typeof(SpringPath));
+                GameObject path = Engine.CreateSceneObject("SpringPath", null, typeof(SpringPath));
                 Transform spring = path.transform.Find("Spring");
                 spring.gameObject.AddComponent<Spring>();
                 spring.position = new Vector3(0f, 0f, 1f);
@@ -495,8 +495,8 @@ namespace Game.Tests
         {
             using (Play play = Level())
             {
-                GameObject laser = Engine.CreateSceneObject("Laser", typeof(DamageOrgan));
-                GameObject lever = Engine.CreateSceneObject("Switch", typeof(Organ));
+                GameObject laser = Engine.CreateSceneObject("Laser", null, typeof(DamageOrgan));
+                GameObject lever = Engine.CreateSceneObject("Switch", null, typeof(Organ));
                 Organ organ = lever.GetComponent<Organ>();
                 organ.organType = OrganType.LaserOrgan;
                 organ.OrganTf = laser.transform;

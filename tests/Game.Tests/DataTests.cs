@@ -156,7 +156,7 @@ namespace Game.Tests
             using (Play play = new Play())
             {
                 // The UI pool as the scene holds it (a UI object): one target, the tip prefab, two copies made ahead.
-                GameObject root = Engine.CreateSceneObject("UIPool", typeof(RectTransform), typeof(Pool));
+                GameObject root = Engine.CreateSceneObject("UIPool", null, typeof(RectTransform), typeof(Pool));
                 Type targetType = typeof(Pool).GetNestedType("Target", BindingFlags.NonPublic);
                 object target = Activator.CreateInstance(targetType, true);
                 targetType.GetField("Obj").SetValue(target, DataManager.Instance.TipsPrefab);

@@ -198,7 +198,7 @@ namespace Game.Tests
             using (Play play = new Play())
             {
                 // The level's GamePanel, as its scene holds it.
-                GamePanel game = Engine.CreateSceneObject("GamePanel", typeof(GamePanel)).GetComponent<GamePanel>();
+                GamePanel game = Engine.CreateSceneObject("GamePanel", null, typeof(GamePanel)).GetComponent<GamePanel>();
                 Play.UI.panelGame = game;
                 Play.UI.OpenUI(EnumUIType.PanelChangeMode);
                 play.Frames(1);

@@ -7,7 +7,6 @@
 // the path of names of an object in the same asset, or "Resources/<path>" for an asset that Resources loads. What a
 // node leaves out stays blank.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
@@ -63,9 +62,10 @@ namespace UnityEngine
             {
                 foreach (JsonProperty entry in go.m_Data.m_Node.EnumerateObject())
                 {
-                    if (Array.IndexOf(s_OwnKeys, entry.Name) < 0 && go.FindComponent(ScriptType(entry.Name)) == null)
+                    Type script = Array.IndexOf(s_OwnKeys, entry.Name) < 0 ? ScriptType(entry.Name) : null;
+                    if (script != null && go.FindComponent(script) == null)
                     {
-                        go.AddComponent(ScriptType(entry.Name));
+                        go.AddComponent(script);
                     }
                 }
             }
@@ -140,29 +140,14 @@ namespace UnityEngine
                 object plain = value.ValueKind == JsonValueKind.Number ? (object)value.GetDouble() : value.GetBoolean();
                 return System.Convert.ChangeType(plain, t, CultureInfo.InvariantCulture);
             }
-            if (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
+            if (t.IsArray)
             {
-                Type element = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-                IList items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
-                foreach (JsonElement item in value.EnumerateArray())
+                Array array = Array.CreateInstance(t.GetElementType(), value.GetArrayLength());
+                for (int i = 0; i < array.Length; i++)
                 {
-                    items.Add(Convert(item, element, null));
+                    array.SetValue(Convert(value[i], t.GetElementType(), null), i);
                 }
-                if (!t.IsArray)
-                {
-                    return items;
-                }
-                Array array = Array.CreateInstance(element, items.Count);
-                items.CopyTo(array, 0);
                 return array;
-            }
-            // The anti-cheat plug-in's types take their plain value.
-            foreach (MethodInfo cast in t.GetMethods(BindingFlags.Public | BindingFlags.Static))
-            {
-                if (cast.Name == "op_Implicit" && cast.ReturnType == t)
-                {
-                    return cast.Invoke(null, new[] { Convert(value, cast.GetParameters()[0].ParameterType, null) });
-                }
             }
             object record = existing ?? Activator.CreateInstance(t, true);
             SetFields(record, value);

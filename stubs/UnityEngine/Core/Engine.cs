@@ -68,12 +68,6 @@ namespace UnityEngine
             Input.s_Queued.Add(key);
         }
 
-        /// <summary>A scene root whose scene holds no values for it.</summary>
-        public static GameObject CreateSceneObject(string name, params Type[] scripts)
-        {
-            return CreateSceneObject(name, null, scripts);
-        }
-
         /// <summary>Makes a scene root as the engine's loader makes it from the (missing) scene asset: the scripts get
         /// their serialized fields, with the values that the scene's data (a node of AssetData, or null) holds. The
         /// root is inactive until the caller activates it, so that every root of a scene exists before the first
