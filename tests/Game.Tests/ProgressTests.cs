@@ -48,8 +48,9 @@ namespace Game.Tests
             {
                 Payment.Instance.AddItem(ItemIdEnum.JinBi, 1000);
                 first.Do("click PanelMain.OnClickStart");
-                first.Do("click PanelSelectAoteman.OnClickLevelUp");
-                first.Do("click PanelAotemanUpdate.OnClickLevelUp");
+                // The screen's own buttons: the panel shows btnLevelUp2 after the first level, its listener takes it.
+                first.Do("tap btnLevelUp");
+                first.Do("tap btnLevelUp2");
                 // Level 1 -> 2 is free, level 2 -> 3 costs the 100 coins of row 2.
                 Assert.Equal(3, (int)Hero.level);
                 Assert.Equal(900, Coins);
