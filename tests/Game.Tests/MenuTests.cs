@@ -178,9 +178,10 @@ namespace Game.Tests
                 Assert.True(setting.panelOption.gameObject.activeSelf);
                 Assert.False(setting.panelAbout.gameObject.activeSelf);
 
-                // The toggles' group (scene wiring) turns the other one off.
-                setting.togForward.isOn = false;
-                setting.togCross.isOn = true;
+                // The toggles' group turns the other one off; a tap on the one that is on leaves it on.
+                play.Do("tap togCross");
+                play.Do("tap togCross");
+                Assert.False(setting.togForward.isOn);
                 play.Do("click PanelGameSetting.OnClickSure");
                 Assert.False(Play.IsOpen(EnumUIType.PanelGameSetting));
 
@@ -202,11 +203,8 @@ namespace Game.Tests
                 Play.UI.panelGame = game;
                 Play.UI.OpenUI(EnumUIType.PanelChangeMode);
                 play.Frames(1);
-                PanelChangeMode mode = Play.Panel<PanelChangeMode>(EnumUIType.PanelChangeMode);
-                // The toggles' group (scene wiring) turns the forward one off.
-                mode.togForward.isOn = false;
-                mode.OnClickCross();
-                mode.OnClickSure();
+                play.Do("tap togCross");
+                play.Do("tap btnSure");
                 Assert.False(Play.IsOpen(EnumUIType.PanelChangeMode));
                 Assert.False(game.controlPad[0].activeSelf);
                 Assert.True(game.controlPad[1].activeSelf);

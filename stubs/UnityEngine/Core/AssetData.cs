@@ -1,8 +1,9 @@
 // Engine stand-in: the data of a missing scene or prefab, the values that its scripts hold and a job reads, given to
 // the object built from that asset in the step where its blanks are filled (Serialization). A prefab's data is the
 // file "<path>.prefab.json" under Resources; a scene root's is given by the host's scene table. A node is a JSON
-// object: each script's class name with the values of its serialized fields (a script so named is added), and
-// "children" with a node for each child by its path of names; "active" and "position" set the object's own state.
+// object: each script's (or engine component's) class name with the values of its serialized fields (a script so
+// named is added), and "children" with a node for each child by its path of names; "active" and "position" set the
+// object's own state.
 // A value is a number, string, enum name, array or record of these; a reference to an engine object or a script is
 // the path of names of an object in the same asset, or "Resources/<path>" for an asset that Resources loads. What a
 // node leaves out stays blank.
@@ -112,7 +113,9 @@ namespace UnityEngine
         {
             foreach (JsonProperty value in values.EnumerateObject())
             {
-                FieldInfo field = Array.Find(Serialization.SerializedFields(target.GetType()), f => f.Name == value.Name);
+                // An engine component's own values are its fields (the blanks' filling leaves those alone).
+                FieldInfo field = Array.Find(Serialization.SerializedFields(target.GetType()), f => f.Name == value.Name)
+                    ?? target.GetType().GetField(value.Name, BindingFlags.Instance | BindingFlags.NonPublic);
                 if (field == null)
                 {
                     throw new ArgumentException(target.GetType().Name + " has no serialized field " + value.Name);
