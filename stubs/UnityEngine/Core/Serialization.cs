@@ -3,10 +3,10 @@
 // get an instance. On an object made from a missing asset (a scene root, a Resources placeholder, a clone of one),
 // references to engine objects also get a blank placeholder (in nested [Serializable] data too), as the asset's
 // references are missing art: a child named after the field carrying the component (one child and one component
-// of a kind per name, whichever scripts name it), or a blank asset; an empty array of such references (or of [Serializable] records holding nothing else) gets ten blank ones. A field that
-// holds a script gets the script on the object or above it, else a child carrying it, inactive for the game's own
-// scripts (a sub-view its owner shows); a scene singleton (a script with a static field of its own type) stays null,
-// as a prefab can't hold it.
+// of a kind per name, whichever scripts name it), or a blank asset; an empty array of such references (or of
+// [Serializable] records holding nothing else) gets ten blank ones. A field that holds a script gets the script on
+// the object or above it, else a child carrying it, inactive for the game's own scripts (a sub-view its owner shows);
+// a scene singleton (a script with a static field of its own type) stays null, as a prefab can't hold it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -180,11 +180,11 @@ namespace UnityEngine
         {
             if (t == typeof(GameObject))
             {
-                return FieldChild(owner.gameObject, name);
+                return owner.transform.Find(name).gameObject;
             }
             if (typeof(Transform).IsAssignableFrom(t))
             {
-                return FieldChild(owner.gameObject, name).transform;
+                return owner.transform.Find(name);
             }
             if (typeof(Component).IsAssignableFrom(t))
             {
@@ -195,7 +195,7 @@ namespace UnityEngine
                     {
                         return null;
                     }
-                    GameObject child = FieldChild(owner.gameObject, name);
+                    GameObject child = owner.transform.Find(name).gameObject;
                     return child.FindComponent(concrete) ?? child.AddComponent(concrete);
                 }
                 if (t.IsAbstract || IsSceneSingleton(t))
@@ -265,20 +265,6 @@ namespace UnityEngine
                 }
             }
             return false;
-        }
-
-        /// <summary>The blank child a field names: the one another script of the object already named so (in the
-        /// asset it is one child), else a new one.</summary>
-        private static GameObject FieldChild(GameObject parent, string name)
-        {
-            foreach (Transform child in parent.transform.m_Children)
-            {
-                if (child.gameObject.m_FromMissingAsset && child.gameObject.name == name)
-                {
-                    return child.gameObject;
-                }
-            }
-            return Child(parent, name);
         }
 
         internal static GameObject Child(GameObject parent, string name)

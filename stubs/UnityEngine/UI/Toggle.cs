@@ -1,5 +1,6 @@
 // Stand-in for the engine's UI Toggle: keeps whether it is on; a click on it (through ExecuteEvents) switches it while
-// it is active and enabled. Turned on, it turns the other toggles of its group off; the group keeps one on.
+// it is active and enabled (in a group, a click on the one that is on leaves it on). Turned on, it turns the other
+// toggles of its group off.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -17,12 +18,8 @@ namespace UnityEngine.UI
             get { return m_IsOn; }
             set
             {
-                if (m_Group != null && isActiveAndEnabled && !value && m_Group.OnlyOneOn(this))
-                {
-                    return;
-                }
                 m_IsOn = value;
-                if (m_Group != null && isActiveAndEnabled && value)
+                if (value && m_Group != null)
                 {
                     m_Group.TurnOthersOff(this);
                 }
@@ -47,7 +44,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (isActiveAndEnabled)
+            if (isActiveAndEnabled && (m_Group == null || !m_IsOn))
             {
                 isOn = !isOn;
             }
