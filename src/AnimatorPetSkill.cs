@@ -48,5 +48,9 @@ public class AnimatorPetSkill : StateMachineBehaviour
 	
 	public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
 		base.OnStateExit(animator, stateInfo, layerIndex);
+		
+		animator.transform.parent.GetComponent<PetSkill>().isGravity = true;
+		
+		animator.speed = 1f;
 	}
 }
