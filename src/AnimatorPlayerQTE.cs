@@ -110,6 +110,7 @@ public class AnimatorPlayerQTE : StateMachineBehaviour
             else if (Player.Instance.CurQTEState == QTEStateType.QTEEnd)
             {
                 Player.Instance.CurQTEState = QTEStateType.NONE;
+                animator.speed = 1;
                 Player.Instance.SetQteMove(false);
                 Player.Instance.SetAnimation(PlayerStateType.Move);
                 SoundManager.self.PlayBgAudioClip();
