@@ -45,5 +45,6 @@ public class AnimatorPlayerRushAttack : StateMachineBehaviour
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        animator.speed = 1;
     }
 }
