@@ -100,6 +100,12 @@ public class AnimatorPlayerSkill : StateMachineBehaviour
         // interruption.
         if (curSkill.gameObject.activeSelf)
             curSkill.gameObject.SetActive(false);
+        // A following skill stage has already entered and now owns gravity, speed and enemy
+        // blocking.
+        if (Player.Instance.stateType == PlayerStateType.Skill)
+            return;
+        Player.Instance.isGravity = true;
+        animator.speed = 1;
         LevelManger.Instance.SetEnemyBlock(false);
         Player.Instance.isSkillEnter = false;
     }
