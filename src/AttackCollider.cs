@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -51,6 +52,8 @@ public class AttackCollider : MonoBehaviour
 
     private float curAttackTime;
 
+    private Dictionary<GameObject, float> enemyAttackTimes = new Dictionary<GameObject, float>();
+
     private bool beSetActive;
 
     private bool beAttackControl = false;
@@ -83,6 +86,7 @@ public class AttackCollider : MonoBehaviour
         }
         // Backdating by one interval lets the first OnTriggerStay after enabling hit at once.
         curAttackTime = Time.time - StillAttackIntervalTime;
+        enemyAttackTimes.Clear();
         beSetActive = false;
         beAttackControl = true;
     }
@@ -190,11 +194,15 @@ public class AttackCollider : MonoBehaviour
         if (other.CompareTag("Enemy"))
         {
 
-            // One timer serves every enemy in the trigger, so each interval hits only the first
-            // enemy whose stay callback runs.
-            if (Time.time > curAttackTime + StillAttackIntervalTime)
+            // Each enemy in the trigger keeps its own timer, so every one is hit once per interval.
+            float lastAttackTime;
+            if (!enemyAttackTimes.TryGetValue(other.gameObject, out lastAttackTime))
             {
-                curAttackTime = Time.time;
+                lastAttackTime = curAttackTime;
+            }
+            if (Time.time > lastAttackTime + StillAttackIntervalTime)
+            {
+                enemyAttackTimes[other.gameObject] = Time.time;
                 AttackEnemy(other.gameObject.GetComponent<Enemy>());
             }
         }
