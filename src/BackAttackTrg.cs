@@ -7,6 +7,7 @@ using UnityEngine;
 public class BackAttackTrg : MonoBehaviour
 {
     public Vector3 vec;
+    [SerializeField]
     private float damage;
 
     void OnEnable()
