@@ -613,7 +613,7 @@ public class CameraManager : MonoBehaviour
         // clamp uses half of it.
         float tempNum = Mathf.Abs(MainCamera.transform.position.x - Player.Instance.curTransform.position.x);
         float fTargetAngle = MainCamera.fieldOfView * 0.5F * Mathf.Deg2Rad;
-        float tempNumZ = tempNum * Mathf.Atan(fTargetAngle) * MainCamera.aspect;
+        float tempNumZ = tempNum * Mathf.Tan(fTargetAngle) * MainCamera.aspect;
 
         return 2* tempNumZ;
     }
