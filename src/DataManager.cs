@@ -416,7 +416,7 @@ public class DataManager : MonoBehaviour
             PlayerPrefs.SetInt("SavePetI" + i + "isTempUse", _savePets[i].isTempUse ? 1 : 0);    //是否招出
             for (int j = 0; j < _savePets[i].saveSkills.Length; j++)       //宠物技能
             {
-                PlayerPrefs.SetInt("SavePetI" + i + "SaveSkillI" + j + "Level", _savePets[i].petStageI); //技能等级
+                PlayerPrefs.SetInt("SavePetI" + i + "SaveSkillI" + j + "Level", _savePets[i].saveSkills[j].skillLevel); //技能等级
             }
         }
         #endregion
