@@ -5,14 +5,21 @@ using UnityEngine;
 /// </summary>
 public class Delay : MonoBehaviour {
     public float delayTime=1;
+    private bool reactivating;
     void OnEnable()
     {
+        if (reactivating)
+        {
+            reactivating = false;
+            return;
+        }
         gameObject.SetActive(false);
         Invoke("DelayFunc", delayTime);
     }
 
     void DelayFunc()
     {
+        reactivating = true;
         gameObject.SetActive(true);
     }
 }
