@@ -138,11 +138,13 @@ public class DistanceAttack : MonoBehaviour
                     attackParam.SetIsSkill(damagePoint.isSkill);
                     attackParam.isPercentDamage=damagePoint.isPercentDamage;
                     attackParam.percentDamage=damagePoint.percentDamage;
+                    var specialType = specialAttack.type;
                     if (Random.Range(0,100)>=specialAttack.specialTypeRate*100)
                     {
                         specialAttack.type = SpecialType.None;
                     }
                     enemyList[i].ReceiveAttack(attackParam,specialAttack);
+                    specialAttack.type = specialType;
                     
                     
                     if (selfType == SelfType.Player || selfType == SelfType.Pet)
@@ -194,11 +196,13 @@ public class DistanceAttack : MonoBehaviour
                          Mathf.Abs(player.curTransform.position.y-roleBase.curTransform.position.y)<=1))
                     {
                         AttackParam attackParam = new AttackParam(roleBase, damagePoint);
+                        var specialType = specialAttack.type;
                         if (Random.Range(0,100)>=specialAttack.specialTypeRate*100)
                         {
                             specialAttack.type = SpecialType.None;
                         }
                         target.ReceiveAttack(attackParam,specialAttack);
+                        specialAttack.type = specialType;
                         
                         if (damagePoint.hitAC!=null)
                         {
