@@ -32,6 +32,7 @@ public class DoAnimator : MonoBehaviour {
     {
         beIntervalTime = true;
         startintervaltime = false;
+        normalizedTime = 0;
         if (startTime == 0)
         {
             bestartani = false;
