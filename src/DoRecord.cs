@@ -59,11 +59,11 @@ public class DoRecord : MonoBehaviour {
                 continue;
 
             string pn = DoRecordConfig.getInstance().GetPrefabName(recordData.prefabId);
-            // Records with no prefab name are skipped but never removed. If the first entry is one
-            // of them, the list never shrinks and LoadByStep loops every frame without end.
+            // Records with no prefab name are logged and removed without spawning anything.
             if (string.Empty == pn)
             {
                 Debug.LogError(string.Format("___error prefabId = {0}", recordData.prefabId));
+                recordDataList.RemoveAt(i);
                 continue;
             }
 
