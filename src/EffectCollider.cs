@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Hit zone spawned by a role. It moves forward at speed, takes its target layer from selfType, and
@@ -293,10 +294,10 @@ public class EffectCollider : RoleSpawn {
 
     void ReadSkillData()
     {
-        int skillTypeID = (int)Player.Instance.skills[CurSkillId].MidSkill.skillTypeId;
+        int skillTypeID = selfType == SelfType.Pet ? 0 : (int)Player.Instance.skills[CurSkillId].MidSkill.skillTypeId;
         // Reads the player's saved skill level for CurSkillId. Pets replace both the type and the
         // level below.
-        int levelIndex = (int)DataManager.Instance._savePlayers[Player.Instance.GetRoleID()].saveSkills[CurSkillId].skillLevel;
+        int levelIndex = selfType == SelfType.Pet ? 0 : (int)DataManager.Instance._savePlayers[Player.Instance.GetRoleID()].saveSkills[CurSkillId].skillLevel;
         if (selfType == SelfType.Pet)
         {
             skillTypeID = (int)spawnParent.skills[CurSkillId].MidSkill.skillTypeId;
@@ -315,14 +316,14 @@ public class EffectCollider : RoleSpawn {
         {
             string[] nodeIds = Strings.Split(';');
             string[] args = nodeIds[damagePoint.nodeId].Split(',');
-            damagePoint.AttackArgument = float.Parse(args[0]);
-            damagePoint.Value = float.Parse(args[1]);
+            damagePoint.AttackArgument = float.Parse(args[0], CultureInfo.InvariantCulture);
+            damagePoint.Value = float.Parse(args[1], CultureInfo.InvariantCulture);
         }
         else if (Strings.Contains(","))
         {
             string[] nodeIds = Strings.Split(',');
-            damagePoint.AttackArgument = float.Parse(nodeIds[0]);
-            damagePoint.Value = float.Parse(nodeIds[1]);
+            damagePoint.AttackArgument = float.Parse(nodeIds[0], CultureInfo.InvariantCulture);
+            damagePoint.Value = float.Parse(nodeIds[1], CultureInfo.InvariantCulture);
         }
     }
     void AttackEnemy(Enemy enemy) {
@@ -358,7 +359,7 @@ public class EffectCollider : RoleSpawn {
         AttackParam attackParam = new AttackParam();
         attackParam.setBound(damagePoint.isBound);
         attackParam.SetForce(force);
-        attackParam.setAttackBuff(damagePoint.attackBuffRate > percent / 100 ? AttackBuff.NULL : damagePoint.attackbuff);
+        attackParam.setAttackBuff(damagePoint.attackBuffRate > percent / 100 ? damagePoint.attackbuff : AttackBuff.NULL);
         attackParam.SetHurtType(damagePoint.hurtType);
         attackParam.SetDamage(damage);
         attackParam.SetCrit(isCritical);
@@ -433,7 +434,7 @@ public class EffectCollider : RoleSpawn {
     void OnceAttack() {
         // A single sphere query of radius damageR hits every collider it returns in the same
         // frame.
-        Collider[] hitColliders = Physics.OverlapSphere(CurTransform.position, damagePoint.damageR, attackTargetLayer);
+        Collider[] hitColliders = Physics.OverlapSphere(CurTransform.position, damagePoint.damageR, 1 << attackTargetLayer);
         if (hitColliders.Length > 0) {
             for (int i = 0; i < hitColliders.Length; i++) {
                 if (attackTargetLayer == ConstData.EnemyLayer) {
