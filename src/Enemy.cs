@@ -932,21 +932,21 @@ public class Enemy : RoleBase {
 
     public override void ConstSpeedMove()
     {
+        float slowRate = 1;
         if (curEnemyDeBuff.ContainsKey(AttackBuff.AttackIce)) {
             curSpeedY = 0;
             curSpeedZ = 0;
 
         }
         else if (curEnemyDeBuff.ContainsKey(AttackBuff.AttackSlowDown)) {
-            curSpeedY *= (1 - curEnemyDeBuff[AttackBuff.AttackSlowDown].SlowDownSpeedValue);
-            curSpeedZ *= (1 - curEnemyDeBuff[AttackBuff.AttackSlowDown].SlowDownSpeedValue);
+            slowRate = (1 - curEnemyDeBuff[AttackBuff.AttackSlowDown].SlowDownSpeedValue);
         }
         if (isKickTarget) {                 
             curSpeedY = 0;
             curSpeedZ = 0;
         }
         if (moveControl.enabled)
-            moveControl.Move(new Vector3(0, curSpeedY * Time.deltaTime, curSpeedZ * Time.deltaTime));
+            moveControl.Move(new Vector3(0, curSpeedY * slowRate * Time.deltaTime, curSpeedZ * slowRate * Time.deltaTime));
     }
 
     public void BoundRebound()  //边界反弹方法
@@ -1512,6 +1512,7 @@ public class Enemy : RoleBase {
     void SetFireBuff(AttackBuff ab)
     {
         if (curHp < 0) {
+            curEnemyDeBuff[ab].DebuffTm = 0;
             AttackParam attackParam = new AttackParam();
             attackParam.SetHurtType(HurtType.NormalHurt);
             ReceiveAttack(attackParam);
@@ -1526,6 +1527,7 @@ public class Enemy : RoleBase {
     void SetSickBuff(AttackBuff ab)
     {
         if (curHp < 0) {
+            curEnemyDeBuff[ab].DebuffTm = 0;
 
             AttackParam attackParam = new AttackParam();
             attackParam.SetHurtType(HurtType.NormalHurt);
