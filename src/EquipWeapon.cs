@@ -18,7 +18,8 @@ public class EquipWeapon : MonoBehaviour {
         }
         for(int i=0;i<Weapon2.Length;i++)
         {
-            Weapon2[i].gameObject.SetActive(false);
+            if (Weapon2[i] != null)
+                Weapon2[i].gameObject.SetActive(false);
         }
 
         // weaponI indexes gObjWeapon and Weapon2 directly, so both arrays must be ordered by
