@@ -73,6 +73,15 @@ public class FindTargetFly : StateMachineBehaviour
         }
         else
         {
+            float dz = GetTarget().z - target.curTransform.position.z;
+            if (dz < -0.2f && target.IsLookRight)
+            {
+                target.Rotate(Vector3.back);
+            }
+            else if (dz > 0.2f && !target.IsLookRight)
+            {
+                target.Rotate(Vector3.forward);
+            }
             target.moveSpeed = CameraManager.Instance.flyShootSpeed * zSpeed;
             target.DoMove(target.moveSpeed); 
            
