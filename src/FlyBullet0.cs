@@ -110,8 +110,8 @@ public class FlyBullet0 : RoleSpawn
 		AttackParam attackParam = new AttackParam();
 		attackParam.setBound(damagePoint.isBound);
 		attackParam.SetForce(force);
-		// The buff is applied when the rate is at or below a roll in [0, 0.99].
-		attackParam.setAttackBuff(damagePoint.attackBuffRate <= rateNumber / 100f ? damagePoint.attackbuff : AttackBuff.None);
+		// The buff is applied when a roll in [0, 0.99] is below the rate.
+		attackParam.setAttackBuff(rateNumber / 100f < damagePoint.attackBuffRate ? damagePoint.attackbuff : AttackBuff.None);
 		attackParam.SetHurtType(damagePoint.hurtType);
 		attackParam.SetDamage(damage);
 		attackParam.SetIsSkill(false);
