@@ -20,9 +20,10 @@ public class GameItemManager : SingleMono<GameItemManager> {
     /// 人物初始装备
     /// </summary>
     void Init () {
-        // Seeding only runs while the IsFirstRun pref is 0, so on later launches both dictionaries
-        // stay empty unless something else fills them.
-        if (PlayerPrefs.GetInt("IsFirstRun", 0) == 0) {
+        // Every role gets a backpack and an equipped list; the default items are only added
+        // while the IsFirstRun pref is 0.
+        bool isFirstRun = PlayerPrefs.GetInt("IsFirstRun", 0) == 0;
+        {
             for (int i = 0; i < ConstData.RoleNames.Length; i++) {
                 // The ContainsKey guards keep duplicate role names from throwing in
                 // Dictionary.Add.
@@ -31,10 +32,10 @@ public class GameItemManager : SingleMono<GameItemManager> {
                     Equiptment equip = null;
                     equip = new Equiptment();
                     equip.name = ConstData.RoleNames[i] + "DefaultWeapon";
-                    equiList.Add(equip);
+                    if (isFirstRun) equiList.Add(equip);
                     equip = new Equiptment();
                     equip.name = ConstData.RoleNames[i] + "DefaultArmor";
-                    equiList.Add(equip);
+                    if (isFirstRun) equiList.Add(equip);
                     RoleEquiList.Add(ConstData.RoleNames[i], equiList);
                 }
             }
