@@ -1141,6 +1141,7 @@ public class GamePanel : MonoBehaviour {
             TimeScale.SetPause(true);
             UIStart.instance.UICamera.depth = 20;
             btnQte.SetActive(true);
+            isQteFail = false;
             StartCoroutine(ChangeButton());
             qteTips.SetActive(true);
             foreach (var item in otherButton) {
