@@ -256,6 +256,8 @@ public class LevelManger : MonoBehaviour
                         Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelFailure);
                         break;
                     }
+                    else
+                        GoalAchieves--;
                     break;
                 case ChapterGoalType.HaveUseFatalSkill:
                     if (curLevelUseFatalSkillCnt >= levelInfors[DataManager.Instance.selectChapterI].levelGoals[i].fatalSkillUseCnt)
