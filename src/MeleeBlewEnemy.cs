@@ -89,7 +89,7 @@ public class MeleeBlewEnemy : Enemy
     {
         // Dead helpers call Remove on disable and may shrink this list while it is walked, so
         // Clear runs afterwards to drop anything left.
-        for (int i = 0; i < xiaoDis.Count; i++)
+        for (int i = xiaoDis.Count - 1; i >= 0; i--)
         {
             xiaoDis[i].ChangeStateOut(StateType.Dead);
         }
