@@ -34,6 +34,7 @@ public class MoveToPlayerBlueDog : StateMachineBehaviour
         }
         else
         {
+            SetRotationToTarget(target.target.curTransform.position.z);
             target.moveSpeed = target.runSpeed;
             target.DoMove(target.moveSpeed);
         }
