@@ -30,8 +30,11 @@ public class MoveToSpringNormalEnemy : StateMachineBehaviour {
             }
         }
 
-        // Runs after the wall turn, so away from a wall the spring's direction takes over again.
-        SetRotationToTarget();
+        // Skipped while touching a wall, so only away from a wall the spring's direction takes over
+        // again.
+        if (!target.isCollideWall) {
+            SetRotationToTarget();
+        }
         target.moveSpeed = (target.runSpeed + target.walkSpeed) / 2f;
         target.DoMove(target.moveSpeed);
     }
