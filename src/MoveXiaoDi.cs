@@ -74,6 +74,7 @@ public class MoveXiaoDi : StateMachineBehaviour
                 if (ignoreTime <= 0f)
                 {
                     isIgnore = false;
+                    ignoreTime = constIgnoreTime;
                 }
             }
             else
