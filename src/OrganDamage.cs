@@ -124,6 +124,8 @@ public class OrganDamage : MonoBehaviour
 
                 isOpen = false;
 
+                curIsPauseAttack = true;
+
                 openTm = Time.time + openCD;
             }
         }
