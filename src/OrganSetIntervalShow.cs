@@ -56,9 +56,10 @@ public class OrganSetIntervalShow : MonoBehaviour
 
     void Awake()
     {
-        // With 0, the second branch could show the object before the start delay if it is inactive
-        // at first.
-        tempNextShowIntervalTm = 0;
+        // Both deadlines wait until the delayed call below starts the cycle, so the start delay
+        // holds whether the object is active or inactive at first.
+        tempNextShowIntervalTm = float.MaxValue;
+        tempContinueShowTm = float.MaxValue;
 
         Tool.SetCoroutine(this, () =>
         {
