@@ -30,6 +30,7 @@ public class PanelAotemanUpdate : MonoBehaviour
     public static int beforeAtmI = 0;
 
     float saveTime = 0;
+    Coroutine powerRoutine;
     public GameObject gObjCoin;
     public GameObject gObjCrystal;
     public GameObject gObjDiamond;
@@ -185,6 +186,8 @@ public class PanelAotemanUpdate : MonoBehaviour
     /// </summary>
     public void SwitchPower()
     {
+        if (powerRoutine != null)
+            StopCoroutine(powerRoutine);
         powerNumNow = powerNum;
 
         powerBefore = powerNum;
@@ -192,7 +195,7 @@ public class PanelAotemanUpdate : MonoBehaviour
         powerNum = DataManager.fighterPower[DataManager.Instance.curPlayerI];
 
         if (powerNum != powerNumNow)
-            StartCoroutine(ChangingPower());
+            powerRoutine = StartCoroutine(ChangingPower());
     }
 
     /// <summary>

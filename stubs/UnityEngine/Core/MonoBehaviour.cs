@@ -26,6 +26,14 @@ namespace UnityEngine
             return c;
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null && m_Coroutines.Remove(routine))
+            {
+                routine.m_Done = true;
+            }
+        }
+
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in m_Coroutines)
