@@ -192,10 +192,8 @@ public class PanelMain : MonoBehaviour {
                         itemGet.itemEnum = ItemIdEnum.GuanKa;
                         if(itemID == 1)
                         {
-                            // Writes into the first reward already collected. It throws if this
-                            // entry comes first, and the new itemGet is still added with cnt left
-                            // at its default.
-                            itemGetNews[0].cnt = num;
+                            // Uses the entry's count as this reward's count.
+                            itemGet.cnt = num;
                         }
                         else if(itemID == 0)
                         {
