@@ -159,11 +159,16 @@ public class PanelParadiseLost : MonoBehaviour {
     {
         // Draw order runs from the centre card on top, to its neighbours, to the outer cards at
         // the back. The outer backgrounds are the most opaque so they dim those cards most.
-        tfPetCard[(6 - firstIndex + 1)% 5].SetSiblingIndex(3);
-        tfPetCard[(5 - firstIndex + 1)% 5].SetSiblingIndex(2);
-        tfPetCard[(7 - firstIndex + 1)% 5].SetSiblingIndex(2);
-        tfPetCard[(4 - firstIndex + 1)% 5].SetSiblingIndex(1);
-        tfPetCard[(8 - firstIndex + 1)% 5].SetSiblingIndex(1);
+        int baseIndex = tfPetCard[0].GetSiblingIndex();
+        for (int i = 1; i < tfPetCard.Length; i++)
+        {
+            baseIndex = Mathf.Min(baseIndex, tfPetCard[i].GetSiblingIndex());
+        }
+        tfPetCard[(4 - firstIndex + 1)% 5].SetSiblingIndex(baseIndex);
+        tfPetCard[(8 - firstIndex + 1)% 5].SetSiblingIndex(baseIndex + 1);
+        tfPetCard[(5 - firstIndex + 1)% 5].SetSiblingIndex(baseIndex + 2);
+        tfPetCard[(7 - firstIndex + 1)% 5].SetSiblingIndex(baseIndex + 3);
+        tfPetCard[(6 - firstIndex + 1)% 5].SetSiblingIndex(baseIndex + 4);
         imgBg[(4 - firstIndex + 1) % 5].GetComponent<CanvasGroup>().alpha = 0.5f;
         imgBg[(5 - firstIndex + 1) % 5].GetComponent<CanvasGroup>().alpha = 0.25f;
         imgBg[(6 - firstIndex + 1) % 5].GetComponent<CanvasGroup>().alpha = 0f;
