@@ -300,7 +300,7 @@ public class PanelWeapon : MonoBehaviour {
 		// Buttons are hidden at max level. Slot 0 below stage 3 never hides them, because it can
 		// still advance a stage.
 		if (curWeapon != 0 || DataManager.Instance._savePlayers [DataManager.Instance.curPlayerI].saveWeapons [curWeapon].weaponStageI == 3) {
-			if(DataManager.Instance._savePlayers [DataManager.Instance.curPlayerI].saveWeapons [curWeapon].weaponLevel == ConfigData.Instance ().equipConfigData [DataManager.Instance.curPlayerI * 3 + DataManager.Instance._savePlayers [DataManager.Instance.curPlayerI].weaponI] [DataManager.Instance._savePlayers [DataManager.Instance.curPlayerI].saveWeapons [DataManager.Instance._savePlayers [DataManager.Instance.curPlayerI].weaponI].weaponStageI] [DataManager.Instance._savePlayers [DataManager.Instance.curPlayerI].saveWeapons [DataManager.Instance._savePlayers [DataManager.Instance.curPlayerI].weaponI].weaponLevel].levelLimit){
+			if(DataManager.Instance._savePlayers [DataManager.Instance.curPlayerI].saveWeapons [curWeapon].weaponLevel == currentWeapon.levelLimit){
 			btnBuy.gameObject.SetActive (false);
 			btnLevelUp.gameObject.SetActive (false);
 			}
