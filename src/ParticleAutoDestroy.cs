@@ -41,8 +41,8 @@ public class ParticleAutoDestroy : MonoBehaviour
         {
             yield return checkCdWFS;
 
-            // IsAlive(true) also counts child systems. When isOnlyHide is false, checking simply
-            // stops.
+            // IsAlive(true) also counts child systems. When isOnlyHide is false, the object is
+            // destroyed.
             if (ThisParticleSystem.IsAlive(true) == false)
             {
                 if (isOnlyHide)
@@ -55,6 +55,10 @@ public class ParticleAutoDestroy : MonoBehaviour
                     {
                         TargetObj.SetActive(false);
                     }
+                }
+                else
+                {
+                    Destroy(TargetObj == null ? gameObject : TargetObj);
                 }
                 break;
             }
