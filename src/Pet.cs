@@ -176,6 +176,8 @@ public class Pet : MonoBehaviour
 	/// </summary>
 	void  FlyToEnemy()
 	{
+		if (isSkillStart || stateType == PetStateType.Skill)
+			return;
 		if (Mathf.Abs(Player.Instance.curTransform.position.z - curTransform.position.z) > 2.5f)
 		{
 			IsSearchForEnemy = false;
