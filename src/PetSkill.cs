@@ -62,7 +62,7 @@ public class PetSkill : RoleBase
             moveControl = GetComponent<CharacterController>();
         }
         curTransform = transform;
-        oriScale = bodySkillAni.transform.lossyScale;
+        oriScale = bodySkillAni.transform.localScale;
         // Per-second scale change, so the shrink over moveTime runs from the current scale down to
         // petAnimatorScale. For example, scale 1 to 0.4 over 2 s gives 0.3 per second. Come reuses
         // the same rate in reverse to grow.
@@ -100,8 +100,7 @@ public class PetSkill : RoleBase
     private void OnDisable()
     {
         // Restores the scale captured in Awake so the next spawn starts from full size rather than
-        // the shrunk size. That value is the world (lossy) scale, assigned back as the local
-        // scale.
+        // the shrunk size. That value is the local scale.
         bodySkillAni.transform.localScale = oriScale;
     }
 
@@ -243,7 +242,7 @@ public class PetSkill : RoleBase
             case PetSkillType.Idle:
                 // Idle is the fade-out, so the scale shrinks every frame. curMoveTime is reset to
                 // 0 only when a skill ends.
-                bodySkillAni.transform.localScale = bodySkillAni.transform.localScale - reduceScale * Time.deltaTime;
+                bodySkillAni.transform.localScale = bodySkillAni.transform.localScale - Vector3.Scale(reduceScale, new Vector3(Mathf.Sign(bodySkillAni.transform.localScale.x), 1, 1)) * Time.deltaTime;
                 curMoveTime = curMoveTime + Time.deltaTime;
                 if (curMoveTime > moveTime)
                 {
@@ -251,7 +250,7 @@ public class PetSkill : RoleBase
                 }
                 break;
             case PetSkillType.Come:
-                bodySkillAni.transform.localScale = bodySkillAni.transform.localScale + reduceScale * Time.deltaTime;
+                bodySkillAni.transform.localScale = bodySkillAni.transform.localScale + Vector3.Scale(reduceScale, new Vector3(Mathf.Sign(bodySkillAni.transform.localScale.x), 1, 1)) * Time.deltaTime;
                 // Growth stops once z reaches the original scale. The scale may overshoot by one
                 // frame's step.
                 if (bodySkillAni.transform.localScale.z >= oriScale.z)
@@ -276,6 +275,7 @@ public class PetSkill : RoleBase
                 bodySkillAni.speed = specialSkill.SkillAnimSpeed.Evaluate(animaInfo.normalizedTime);
                 if (animaInfo.IsName("SpecialSkill") && animaInfo.normalizedTime >= 1)
                 {
+                    stateType = PetSkillType.Idle;
                     SetAnimation(PetSkillType.Idle);
                     curMoveTime = 0;
                     isGravity = true;
