@@ -24,7 +24,7 @@ public class PetToEsc : MonoBehaviour
     void Awake()
     {
         animator = GetComponentInChildren<Animator>();
-        oriScale = animator.transform.lossyScale;
+        oriScale = animator.transform.localScale;
         // This is the opposite sign to PetSkill: it goes from the current scale toward petScale
         // over scaleTime seconds.
         reduceScale = (petScale - animator.transform.localScale) / scaleTime;
