@@ -334,7 +334,7 @@ public class Player : RoleBase
             }
             // When on the vehicle, when the vehicle is dying, or when grounded off a bridge, the
             // player is pinned to the vehicle's position instead of being pushed forward.
-            if (isOnVehicle || vehicle.isWillDead || (isGround && !isOnBridge))
+            if (vehicle != null && (isOnVehicle || vehicle.isWillDead || (isGround && !isOnBridge)))
             {
                 curTransform.position = vehicle.thisTF.position;
             }
@@ -1617,10 +1617,12 @@ public class Player : RoleBase
     {
         roleAiID = LevelManger.Instance.CurIsUsePet ? (int)petType : (int)roleType;
         //角色基础数值
-        HpBase = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].life;
-        AttackBase = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].atk;
-        CritRate = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].critRate;
-        CritDamage = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].critDamage;
+        int statRoleI = LevelManger.Instance.isUseAppointRole ? RoleID : DataManager.Instance.curPlayerI;
+        HpBase = ConfigData.Instance().roleConfigData[statRoleI][level].life;
+        AttackBase = ConfigData.Instance().roleConfigData[statRoleI][level].atk;
+        CritRate = ConfigData.Instance().roleConfigData[statRoleI][level].critRate;
+        CritDamage = ConfigData.Instance().roleConfigData[statRoleI][level].critDamage;
+        DodgeRate = 0f;
         if (LevelManger.Instance.CurIsUsePet)
         {
             moveSpeed = ConfigData.Instance().petConfigData[roleAiID][level].moveSpeed;
@@ -2186,7 +2188,7 @@ public class Player : RoleBase
         {
             DistanceTemp = enemy.curTransform.position.z - curTransform.position.z;
         }
-        if (enemy.enemyType != EnemyType.AlaDuoSi && Physics.Raycast(curTransform.position, Vector3.forward, out Hit1, damageR, (int)ConstData.ShieldLayerMask))
+        if (enemy.enemyType != EnemyType.AlaDuoSi && Physics.Raycast(curTransform.position, curTransform.forward, out Hit1, damageR, (int)ConstData.ShieldLayerMask))
         {
             if (Mathf.Abs(DistanceTemp) > Mathf.Abs(Hit1.transform.position.z - curTransform.position.z))
             {
