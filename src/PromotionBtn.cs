@@ -31,6 +31,7 @@ public class PromotionBtn : MonoBehaviour {
 		}
 
 		Button btn = this.GetComponent<Button>();
+		btn.onClick.RemoveListener ( OnBtnClick );
 		btn.onClick.AddListener ( OnBtnClick );
 		
 		// Each enable logs one display for this position and game id.

@@ -20,6 +20,14 @@ namespace UnityEngine.Events
             m_Listeners.Add(call);
         }
 
+        public void RemoveListener(UnityAction call)
+        {
+            if (m_Listeners != null)
+            {
+                m_Listeners.Remove(call);
+            }
+        }
+
         /// <summary>Calls every listener. An exception goes to the caller (ExecuteEvents logs it).</summary>
         public void Invoke()
         {
