@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -58,10 +59,10 @@ public class PropertyAddSkill : MonoBehaviour
             string[] addrestorePointStr = addrestorePoint.Split(';');
             //玩家获得
             string[] addrestorePointStr0 = addrestorePointStr[0].Split(',');
-            hpAdd = (int)(float.Parse(addrestorePointStr0[0]) * Player.Instance.AttackBase + float.Parse(addrestorePointStr0[1]));
+            hpAdd = (int)(float.Parse(addrestorePointStr0[0], CultureInfo.InvariantCulture) * Player.Instance.AttackBase + float.Parse(addrestorePointStr0[1], CultureInfo.InvariantCulture));
             //宠物获得
             string[] addrestorePointStr1 = addrestorePointStr[1].Split(',');
-            petShieldAdd = (float.Parse(addrestorePointStr1[0])) * Player.Instance.AttackBase + float.Parse(addrestorePointStr1[1]);
+            petShieldAdd = (float.Parse(addrestorePointStr1[0], CultureInfo.InvariantCulture)) * Player.Instance.AttackBase + float.Parse(addrestorePointStr1[1], CultureInfo.InvariantCulture);
             // Whenever a shield is configured, it lasts 20.
             petShieldContinueTm = 20;
         }
