@@ -113,8 +113,8 @@ public class Prosperity : MonoBehaviour
                 textProsperityAfter[i].text = string.Format("+{0}%", (int)(after[i] * 100) - ((int)(before[i] * 100)));
             }
 
-            // The gain text clears when the truncated raw values match.
-            if ((int)after[i] - (int)before[i] == 0)
+            // The gain text clears when the shown values match.
+            if (i >= 2 ? (int)(after[i] * 100) - (int)(before[i] * 100) == 0 : (int)after[i] - (int)before[i] == 0)
             {
                 textProsperityAfter[i].text = string.Empty;
             }
@@ -226,7 +226,7 @@ public class Prosperity : MonoBehaviour
                 textProsperityAfter[i].text = string.Format("+{0}%", (int)(after[i] * 100) - (int)(before[i] * 100));
             }
 
-            if ((int)after[i] - (int)before[i] == 0)
+            if ((i == 2 || i == 3) ? (int)(after[i] * 100) - (int)(before[i] * 100) == 0 : (int)after[i] - (int)before[i] == 0)
             {
                 textProsperityAfter[i].text = string.Empty;
             }
@@ -363,7 +363,7 @@ public class Prosperity : MonoBehaviour
             textProsperity[i].text = string.Format("{0}%", (int)(before[i] * 100));
             textProsperityAfter[i].text = string.Format("+{0}%", (int)(after[i] * 100) - (int)(before[i] * 100));
 
-            if ((int)after[i] - (int)before[i] == 0)
+            if ((int)(after[i] * 100) - (int)(before[i] * 100) == 0)
             {
                 textProsperityAfter[i].text = string.Empty;
             }
