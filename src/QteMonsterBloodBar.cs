@@ -272,6 +272,7 @@ public class QteMonsterBloodBar : MonoBehaviour
             imgMiddle.color = gamePanel.color[1];
             return;
         }
+        imgButtom.gameObject.SetActive(true);
         switch (barNum % 4)
         {
             case 2:
