@@ -145,6 +145,8 @@ public class RemoteEnemyManager : MonoBehaviour
             remoteEnemys[i].SetBorn(targetPoints, i);
         }
         bottom = remoteEnemys[0];
+        formationingEnemys[0] = remoteEnemys[0];
+        formationingEnemys[1] = remoteEnemys[1];
         SetStateType(StateType.CheckInPlace);
     }
 
