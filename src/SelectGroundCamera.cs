@@ -161,6 +161,7 @@ public class SelectGroundCamera : MonoBehaviour {
         // Stops any tween still moving myTF so it cannot keep going after the shake is turned off.
         myTF.DOKill();
         isShake = false;
+        isDoMove = false;
        
     }
 }
