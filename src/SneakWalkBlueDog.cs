@@ -103,7 +103,7 @@ public class SneakWalkBlueDog : StateMachineBehaviour
     {
         // Moving toward the player is sped up if the dog is off screen or far away; moving away
         // from the player turns into a timed retreat.
-        if (target.DistanceToPlayer > 0)
+        if (target.DistanceToPlayer < 0)
         {
             if (target.moveMode == Enemy.MoveMode.Left)
             {
