@@ -70,8 +70,9 @@ public class SpaceShip : RoleBase {
 		if(curHp <= 0)
 		{
 			isDead=true;
-			// Death uses hurtEffects[2], so the array must hold at least three entries.
-			hurtEffects[2].gameObject.SetActive(true);
+			// Death uses hurtEffects[2] when the array holds a third entry.
+			if(hurtEffects.Length>2)
+				hurtEffects[2].gameObject.SetActive(true);
 
 			for(int i=0;i<skinAbout.Length;i++)
 			{
