@@ -70,8 +70,9 @@ public sealed class StateMachine<T> {
     /// </summary>
     /// <param name="state"></param>
     public void SetGlobalState(IStateAction<T> state) {
-        // Unlike SetCurrentState, this does not assign Target.
+        // Like SetCurrentState, this assigns Target before Enter.
         globalState = state;
+        globalState.Target = m_pOwner;
         globalState.Enter();
     }
     /// <summary>
