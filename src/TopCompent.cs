@@ -75,6 +75,7 @@ public class TopCompent : MonoBehaviour
         {
             updateTm = Time.time + updateCD;
             enargyTX.text = EnargyManager.self.getSubTime();
+            enargynum = -1;
         }
     }
 
