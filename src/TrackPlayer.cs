@@ -43,14 +43,16 @@ public class TrackPlayer : RoleSpawn
 					AttackParam temAttack = new AttackParam(spawnParent,damagePoint);
 
 					// Keeps the special effect with probability specialTypeRate, e.g. 0.3 keeps it
-					// when the roll is 0 to 29. The change stays on this shared specialAttack
-					// object.
+					// when the roll is 0 to 29. The shared specialAttack object is restored
+					// after the hit.
+					SpecialType savedType = specialAttack.type;
 					if(Random.Range(0,100) >= specialAttack.specialTypeRate * 100)
 					{
 						specialAttack.type = SpecialType.None;
 					}
 
 					target.ReceiveAttack(temAttack,specialAttack);	
+					specialAttack.type = savedType;
 					p.SetDodgeSuccess(false,spawnParent);
 				}else{
 					p.SetDodgeSuccess(true,spawnParent);
@@ -60,11 +62,13 @@ public class TrackPlayer : RoleSpawn
             else
             {
                 AttackParam temAttack = new AttackParam(spawnParent,damagePoint);
+                SpecialType savedType = specialAttack.type;
 				if(Random.Range(0,100) >= specialAttack.specialTypeRate * 100)
 				{
 					specialAttack.type = SpecialType.None;
 				}
                 target.ReceiveAttack(temAttack,specialAttack);
+                specialAttack.type = savedType;
             }
 
             // Spawned after the attack, at the last tracked marker position.
