@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Hit area that damages objects tagged "Enemy": once on entry, or repeatedly at an interval while
@@ -109,14 +110,14 @@ public class AttackCollider : MonoBehaviour
         {
             string[] f = damagePointAmount.Split(';');
             string[] s1 = f[0].Split(',');
-            damagePoint.AttackArgument = float.Parse(s1[0]);
-            damagePoint.Value = float.Parse(s1[1]);
+            damagePoint.AttackArgument = float.Parse(s1[0], CultureInfo.InvariantCulture);
+            damagePoint.Value = float.Parse(s1[1], CultureInfo.InvariantCulture);
         }
         else if (damagePointAmount.Contains(","))
         {
             string[] s = damagePointAmount.Split(',');
-            damagePoint.AttackArgument = float.Parse(s[0]);
-            damagePoint.Value = float.Parse(s[1]);
+            damagePoint.AttackArgument = float.Parse(s[0], CultureInfo.InvariantCulture);
+            damagePoint.Value = float.Parse(s[1], CultureInfo.InvariantCulture);
         }
     }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// After DelayAttractTime, pulls enemies within attractDistance toward this transform. Releases
@@ -41,16 +42,16 @@ public class BlackAttractSkill : MonoBehaviour
                 if (i < f.Length && f[i].Contains(","))
                 {
                     string[] s1 = f[i].Split(',');
-                    DamagePoints[i].AttackArgument = float.Parse(s1[0]);
-                    DamagePoints[i].Value = float.Parse(s1[1]);
+                    DamagePoints[i].AttackArgument = float.Parse(s1[0], CultureInfo.InvariantCulture);
+                    DamagePoints[i].Value = float.Parse(s1[1], CultureInfo.InvariantCulture);
                 }
             }
         }
         else if (DamagePoints.Count >= 1 && damagePointAmount.Contains(","))
         {
             string[] s = damagePointAmount.Split(',');
-            DamagePoints[0].AttackArgument = float.Parse(s[0]);
-            DamagePoints[0].Value = float.Parse(s[1]);
+            DamagePoints[0].AttackArgument = float.Parse(s[0], CultureInfo.InvariantCulture);
+            DamagePoints[0].Value = float.Parse(s[1], CultureInfo.InvariantCulture);
         }
     }
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using GameUtil;
+using System.Globalization;
 
 public class DistanceAttack : MonoBehaviour
 {
@@ -261,14 +262,14 @@ public class DistanceAttack : MonoBehaviour
         {
             var damagePointDatas = data.Split(';');
             var damagePointData = damagePointDatas[damagePoint.nodeId].Split(',');
-            damagePoint.AttackArgument = float.Parse(damagePointData[0]);
-            damagePoint.Value = float.Parse(damagePointData[1]);
+            damagePoint.AttackArgument = float.Parse(damagePointData[0], CultureInfo.InvariantCulture);
+            damagePoint.Value = float.Parse(damagePointData[1], CultureInfo.InvariantCulture);
         }
         else if(data.Contains(","))
         {
             var damagePointData = data.Split(',');
-            damagePoint.AttackArgument = float.Parse(damagePointData[0]);
-            damagePoint.Value = float.Parse(damagePointData[1]);
+            damagePoint.AttackArgument = float.Parse(damagePointData[0], CultureInfo.InvariantCulture);
+            damagePoint.Value = float.Parse(damagePointData[1], CultureInfo.InvariantCulture);
         }
     }
 

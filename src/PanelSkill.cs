@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Skill screen for one hero's two skills. It shows their damage and upgrade cost, and spends star
@@ -368,7 +369,7 @@ public class PanelSkill : MonoBehaviour
     /// <summary>
     /// Sums entries of the form "ratio,damage" separated by ';'. For example, "1.2,50;0.3,10" gives
     /// ratio 1.5 and damage 60. Empty entries and entries with fewer than two fields are skipped.
-    /// float.Parse uses the current culture and throws on text it cannot read.
+    /// float.Parse reads the numbers with the invariant culture and throws on text it cannot read.
     /// </summary>
     Dictionary<string, float> AllDamdge(string damagePointAmount)
     {
@@ -386,8 +387,8 @@ public class PanelSkill : MonoBehaviour
             {
                 continue;
             }
-            temp["ratio"] += float.Parse(s1.Split(new char[] { ',' })[0]);
-            temp["damage"] += float.Parse(s1.Split(new char[] { ',' })[1]);
+            temp["ratio"] += float.Parse(s1.Split(new char[] { ',' })[0], CultureInfo.InvariantCulture);
+            temp["damage"] += float.Parse(s1.Split(new char[] { ',' })[1], CultureInfo.InvariantCulture);
         }
         return temp;
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 ///
 ///过关界面
 ///
@@ -386,7 +387,7 @@ public class PanelSuccess : MonoBehaviour
             ItemIdEnum itemId =(ItemIdEnum)( int.Parse(produceData[0]));
             int minNum = int.Parse(produceData[2]);
             int maxNum = int.Parse(produceData[3]);
-            float persent = float.Parse(produceData[4]);
+            float persent = float.Parse(produceData[4], CultureInfo.InvariantCulture);
             float p = UnityEngine.Random.Range(0f, 1f);
             // A chance of 1 always grants the item; a chance of 0 grants it only if the roll is
             // exactly 0.

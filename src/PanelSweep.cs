@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Globalization;
 
 /// <summary>
 /// Sweep panel: spends energy to clear the selected stage once or ten times and rolls the stage's
@@ -220,7 +221,7 @@ public class PanelSweep : MonoBehaviour
 				ItemIdEnum produceType = (ItemIdEnum)int.Parse (items [0]);
 				int numMin = int.Parse (items [2]);
 				int numMax = int.Parse (items [3]);
-				float produceChance = float.Parse (items [4]);//奖励的几率
+				float produceChance = float.Parse (items [4], CultureInfo.InvariantCulture);//奖励的几率
 				float randFloat = UnityEngine.Random.Range (0.0f, 1.0f);//玩家获得奖励的几率
 				// Chance is compared with a roll in 0..1, so 1 always pays and 0 pays only on an
 				// exact 0 roll.

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using DG.Tweening;
 using GMGSDK;
+using System.Globalization;
 
 public class Player : RoleBase
 {
@@ -1743,7 +1744,7 @@ public class Player : RoleBase
                         string[] amouAttr = amouAttrs[j].Split(',');
                         if (skills[i].MidSkill.SkillSteps[j].skillStepTF.GetComponent<RoleSpawn>() != null)
                         {
-                            skills[i].MidSkill.SkillSteps[j].skillStepTF.GetComponent<RoleSpawn>().setParma(float.Parse(amouAttr[0]), float.Parse(amouAttr[1]));
+                            skills[i].MidSkill.SkillSteps[j].skillStepTF.GetComponent<RoleSpawn>().setParma(float.Parse(amouAttr[0], CultureInfo.InvariantCulture), float.Parse(amouAttr[1], CultureInfo.InvariantCulture));
                         }
                     }
                 }
@@ -1753,7 +1754,7 @@ public class Player : RoleBase
                 string[] amouAttr = damagePointAmountTemp.Split(',');
                 if (skills[i].MidSkill.SkillSteps[0].skillStepTF.GetComponent<RoleSpawn>() != null)
                 {
-                    skills[i].MidSkill.SkillSteps[0].skillStepTF.GetComponent<RoleSpawn>().setParma(float.Parse(amouAttr[0]), float.Parse(amouAttr[1]));
+                    skills[i].MidSkill.SkillSteps[0].skillStepTF.GetComponent<RoleSpawn>().setParma(float.Parse(amouAttr[0], CultureInfo.InvariantCulture), float.Parse(amouAttr[1], CultureInfo.InvariantCulture));
                 }
             }
         }

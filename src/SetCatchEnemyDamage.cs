@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// 自身抓取持续产生伤害
@@ -67,15 +68,15 @@ public class SetCatchEnemyDamage : MonoBehaviour {
         {
             string[] damagePointAmountStr = damagePointAmount.Split(';');
             string[] currentLevelStr = damagePointAmountStr[animaPoint.nodeId].Split(',');
-            animaPoint.AttackArgument = float.Parse(currentLevelStr[0]);
-            animaPoint.Value = float.Parse(currentLevelStr[1]);
+            animaPoint.AttackArgument = float.Parse(currentLevelStr[0], CultureInfo.InvariantCulture);
+            animaPoint.Value = float.Parse(currentLevelStr[1], CultureInfo.InvariantCulture);
         }
         else
         {
             string[] currentLevelStr = damagePointAmount.Split(';');
             string[] currentLevelStr0 = currentLevelStr[0].Split(',');
-            animaPoint.AttackArgument = float.Parse(currentLevelStr0[0]);
-            animaPoint.Value = float.Parse(currentLevelStr0[1]);
+            animaPoint.AttackArgument = float.Parse(currentLevelStr0[0], CultureInfo.InvariantCulture);
+            animaPoint.Value = float.Parse(currentLevelStr0[1], CultureInfo.InvariantCulture);
         }
     }
 }
