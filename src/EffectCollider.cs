@@ -376,11 +376,13 @@ public class EffectCollider : RoleSpawn {
 
         // Random.Range(0, 100) yields 0 to 99. With specialTypeRate 0.3, the special survives on
         // rolls 0 to 29, which is 30%.
+        var specialType = specialAttack.type;
         if (Random.Range(0, 100) >= specialAttack.specialTypeRate * 100)
         {
             specialAttack.type = SpecialType.None;
         }
         enemy.ReceiveAttack(attackParam, specialAttack);
+        specialAttack.type = specialType;
         if (damagePoint.hitAC != null) {
             SoundManager.self.SetEffectAC(damagePoint.hitAC);
         }
@@ -424,11 +426,13 @@ public class EffectCollider : RoleSpawn {
 			target.GetComponent<Player>().SetDodge(false,(Enemy)spawnParent,((Enemy)spawnParent).skillRadius);
 		}
 
+        var specialType = specialAttack.type;
         if (Random.Range(0, 100) >= specialAttack.specialTypeRate * 100)
         {
             specialAttack.type = SpecialType.None;
         }
         target.ReceiveAttack(attackParam, specialAttack);
+        specialAttack.type = specialType;
     }
 
     void OnceAttack() {
