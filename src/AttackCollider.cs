@@ -241,9 +241,9 @@ public class AttackCollider : MonoBehaviour
         AttackParam param = new AttackParam();
         param.setBound(damagePoint.isBound);
         param.SetForce(forceTemp);
-        // The roll is 0.00 to 0.99. A rate of 0.3 replaces the buff with None on rolls under 0.3,
-        // which is 30 of 100. A rate of 0 always keeps it.
-        param.setAttackBuff((attackBuffRate) > attackBuffRateTemp / 100f ? AttackBuff.None : attackBuff);
+        // The roll is 0.00 to 0.99. A rate of 0.3 applies the buff on rolls under 0.3, which is 30
+        // of 100. A rate of 0 never applies it.
+        param.setAttackBuff((attackBuffRate) > attackBuffRateTemp / 100f ? attackBuff : AttackBuff.None);
         param.SetHurtType(damagePoint.hurtType);
         param.SetDamage(damageTemp);
         param.SetCrit(isCrtical);
