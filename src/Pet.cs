@@ -67,7 +67,7 @@ public class Pet : MonoBehaviour
 		TargetTF = Player.Instance.PetTF;//宠物跟随主角
 		
 		//必杀技变大时
-		oriScale = animator.transform.lossyScale;
+		oriScale = animator.transform.localScale;
 		// This is the scale change per second, so the pet reaches goalScale in scaleAddTm seconds;
 		// a scaleAddTm of zero gives infinite steps.
 		addScale = (goalScale - oriScale)/scaleAddTm;
@@ -332,8 +332,6 @@ public class Pet : MonoBehaviour
 		Player.Instance.isInvincible = false;
 		Player.Instance.SetMove(true);
 		LevelManger.Instance.SetStopAnimator(false);
-		// This restores a lossyScale value as localScale, which matches only when the parent has
-		// unit scale.
 		animator.transform.localScale = oriScale;
 		SetAnimation(PetStateType.Poss);
 	}
