@@ -242,8 +242,8 @@ public class DistanceAttack : MonoBehaviour
 
     private void ReadSkillData()
     {
-        var midSkillTypeId = Player.Instance.skills[CurSkillId].MidSkill.skillTypeId;
-        var skillLevelId = DataManager.Instance._savePlayers[Player.Instance.GetRoleID()].saveSkills[CurSkillId].skillLevel;
+        var midSkillTypeId = selfType == SelfType.Pet ? 0 : Player.Instance.skills[CurSkillId].MidSkill.skillTypeId;
+        var skillLevelId = selfType == SelfType.Pet ? 0 : (int)DataManager.Instance._savePlayers[Player.Instance.GetRoleID()].saveSkills[CurSkillId].skillLevel;
         // A pet reads both its skill type and its level from pet data instead of the player's.
         if (selfType==SelfType.Pet)
         {
