@@ -534,7 +534,7 @@ public class CameraManager : MonoBehaviour
     {
         float tempNum = Mathf.Abs(MainCamera.transform.position.x - target.position.x);
         float fTargetAngle = MainCamera.fieldOfView * 0.5F * Mathf.Deg2Rad;
-        float tempNumZ = tempNum * Mathf.Atan(fTargetAngle) * MainCamera.aspect;
+        float tempNumZ = tempNum * Mathf.Tan(fTargetAngle) * MainCamera.aspect;
         if (target.position.z >= MainCamera.transform.position.z - tempNumZ - distance
             && target.position.z <= MainCamera.transform.position.z + tempNumZ + distance)
         {
@@ -561,7 +561,7 @@ public class CameraManager : MonoBehaviour
         //距离
         float tempNum = Mathf.Abs(MainCamera.transform.position.x - target.position.x);
         float fTargetAngle = MainCamera.fieldOfView * 0.5F * Mathf.Deg2Rad;
-        float temYNum = tempNum * Mathf.Atan(fTargetAngle);
+        float temYNum = tempNum * Mathf.Tan(fTargetAngle);
         float tempNumZ = temYNum * MainCamera.aspect;
 
         float y = 0;
@@ -588,7 +588,7 @@ public class CameraManager : MonoBehaviour
     {
         float tempNum = Mathf.Abs(MainCamera.transform.position.x - target.position.x);
         float fTargetAngle = MainCamera.fieldOfView * 0.5F * Mathf.Deg2Rad;
-        float tempNumZ = tempNum * Mathf.Atan(fTargetAngle) * MainCamera.aspect;
+        float tempNumZ = tempNum * Mathf.Tan(fTargetAngle) * MainCamera.aspect;
         // Only the low-z edge is checked; true while the target has not passed it by more than
         // distance.
         if (target.position.z >= MainCamera.transform.position.z - tempNumZ - distance)
