@@ -636,6 +636,10 @@ namespace Game.Tests
                 Assert.False(panel.btnQte.activeSelf);
                 Assert.Equal(PlayerStateType.Move, Player.Instance.stateType);
                 Assert.Null(panel.tfQteArea.GetComponentInChildren<ButtonQTE>());
+                // The next QTE shows its prompt again.
+                panel.SetQte(true);
+                play.Frames(2);
+                Assert.NotNull(panel.tfQteArea.GetComponentInChildren<ButtonQTE>());
                 Assert.Empty(play.Exceptions);
             }
         }

@@ -82,9 +82,10 @@ namespace Game.Tests
         [InlineData(ChapterGoalType.TimeLimit, GameState.Failed)]
         [InlineData(ChapterGoalType.HpHave, GameState.Failed)]
         [InlineData(ChapterGoalType.EnemyWaveMutiple, GameState.GameRun)]
-        public void LevelGoals_BrokenGoalFailsAndNoWaveYetIsNoWin(ChapterGoalType type, GameState expected)
+        [InlineData(ChapterGoalType.PetNoDead, GameState.Win)]
+        public void LevelGoals_BrokenGoalFailsKeptGoalWinsAndNoWaveYetIsNoWin(ChapterGoalType type, GameState expected)
         {
-            // 1 s allowed; half HP to keep; no wave to kill, but none was made yet.
+            // 1 s allowed; half HP to keep; no wave to kill, but none was made yet; no pet to lose.
             using (Play play = StartLevel(new LevelGoal { chapterGoalType = type, limitTm = 1, hpSurplus = 0.5f }))
             {
                 play.Frames(60);

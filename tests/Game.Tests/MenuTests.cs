@@ -56,6 +56,11 @@ namespace Game.Tests
                 play.Do("type cdkeyInput");
                 play.Do("tap sure");
                 Assert.Contains("Log: GMGSDK.getCDKey()", play.Log);
+
+                // An accepted code's answer: five chapters unlocked.
+                new SDKCallbackImpl().onGotCDKey("{\"status\":1,\"data\":[\"3_1_5\"]}");
+                Item reward = Play.Panel<PanelGetNew>(EnumUIType.PanelGetNew).itemFa.GetComponentInChildren<Item>();
+                Assert.Equal("Unlock 5 chapters", reward.textNum.text);
                 Assert.Empty(play.Exceptions);
             }
         }

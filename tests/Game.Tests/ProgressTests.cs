@@ -416,6 +416,7 @@ namespace Game.Tests
                 Hero.saveSkills[5].skillLevel = 6;
                 data._savePets[0].petLevel = 3;
                 data._savePets[0].petStageI = 2;
+                data._savePets[0].saveSkills[1].skillLevel = 4;
                 data._saveHallows[4].isHave = true;
                 data._saveHallows[4].hallowLevel = 5;
                 data.passChapters = new[] { 5, 3, 1 };
@@ -439,6 +440,7 @@ namespace Game.Tests
                     Assert.Equal(4, (int)Hero.saveWeapons[2].weaponLevel);
                     Assert.Equal(6, (int)Hero.saveSkills[5].skillLevel);
                     Assert.Equal(new[] { 3, 2 }, new[] { (int)data._savePets[0].petLevel, (int)data._savePets[0].petStageI });
+                    Assert.Equal(4, (int)data._savePets[0].saveSkills[1].skillLevel);
                     Assert.True((bool)data._saveHallows[4].isHave);
                     Assert.Equal(5, (int)data._saveHallows[4].hallowLevel);
                     Assert.Equal(new[] { 5, 3, 1 }, data.passChapters);
@@ -450,6 +452,8 @@ namespace Game.Tests
                     Assert.True(data.isTeachLevelUp);
                     Assert.True(data.isPlaySkill2[3]);
                     Assert.Equal(123, Payment.Instance.GetItem(ItemIdEnum.ZuanShi));
+                    // Not the first run any more: the hero still has a backpack.
+                    Assert.True(SingleMono<GameItemManager>.Instance().AddGoodsToPacks(ConstData.RoleNames[0], new Equiptment()));
                     Assert.Empty(play.Exceptions);
                 }
             }
