@@ -520,9 +520,9 @@ public class CameraManager : MonoBehaviour
     /// <summary>
     /// Returns true when the target is inside the visible z span.
     /// </summary>
-    public bool CheckIsOutOfCamera(Transform target)
+    public bool CheckIsInCamera(Transform target)
     {
-        return CheckIsOutOfCamera(target, 0);
+        return CheckIsInCamera(target, 0);
     }
 
     #region 检查是否在屏幕内，使用与SceneSirpawn中/////超出屏幕，不管上下左右
@@ -530,7 +530,7 @@ public class CameraManager : MonoBehaviour
     /// Only z is tested; the half-span grows with the depth difference along x and with the aspect,
     /// and distance widens it on both sides.
     /// </summary>
-    public bool CheckIsOutOfCamera(Transform target, float distance)
+    public bool CheckIsInCamera(Transform target, float distance)
     {
         float tempNum = Mathf.Abs(MainCamera.transform.position.x - target.position.x);
         float fTargetAngle = MainCamera.fieldOfView * 0.5F * Mathf.Deg2Rad;

@@ -30,8 +30,8 @@ public class ComeProvokeNormalEnemy : StateMachineBehaviour
 		{
 			return;
 		}
-		// The enemy keeps running until CheckIsOutOfCamera returns true, then switches to Provoke.
-		if (CameraManager.Instance.CheckIsOutOfCamera(target.curTransform))
+		// The enemy keeps running until CheckIsInCamera returns true, then switches to Provoke.
+		if (CameraManager.Instance.CheckIsInCamera(target.curTransform))
 		{
 			target.ChangeState(Enemy.StateType.Provoke);
 		}

@@ -73,7 +73,7 @@ public class FlyBullet0 : RoleSpawn
 	{
 		// The bullet is recycled when its time runs out or when the camera check fails, but this
 		// frame's raycast and move still run after that.
-		if (curAutoDestroyDelayTime <= Time.time || !CameraManager.Instance.CheckIsOutOfCamera(myTF))
+		if (curAutoDestroyDelayTime <= Time.time || !CameraManager.Instance.CheckIsInCamera(myTF))
 		{
 			Pool.SetRecycleOrDestroy(gameObject);
 		}

@@ -216,7 +216,7 @@ public class FlyDeathmon : StateMachineBehaviour
             {
                 // Not visible within a 2-unit margin: use OutOfCameraAction so the monster catches
                 // up quickly.
-                if (!CameraManager.Instance.CheckIsOutOfCamera(target.curTransform, 2f))
+                if (!CameraManager.Instance.CheckIsInCamera(target.curTransform, 2f))
                 {
                     OutOfCameraAction();
                 }
@@ -250,7 +250,7 @@ public class FlyDeathmon : StateMachineBehaviour
             }
             else if (target.moveMode == Enemy.MoveMode.Right)
             {
-                if (!CameraManager.Instance.CheckIsOutOfCamera(target.curTransform, 2f))
+                if (!CameraManager.Instance.CheckIsInCamera(target.curTransform, 2f))
                 {
                     OutOfCameraAction();
                 }

@@ -142,9 +142,9 @@ public class MoveBottomRemoteEnemy : StateMachineBehaviour
 		{
 			if (target.moveMode == Enemy.MoveMode.Left) 
 			{
-				// Not being out of camera (within the 2-unit margin used by CheckIsOutOfCamera)
+				// Being off screen (beyond the 2-unit margin that CheckIsInCamera allows)
 				// runs OutOfCameraAction at double run speed.
-				if (!CameraManager.Instance.CheckIsOutOfCamera(target.curTransform, 2f)) {
+				if (!CameraManager.Instance.CheckIsInCamera(target.curTransform, 2f)) {
 					OutOfCameraAction();
 				} else {
 					// Runs when far beyond maxSearchTargetDistance and walks when closer.
@@ -174,7 +174,7 @@ public class MoveBottomRemoteEnemy : StateMachineBehaviour
 			}
 			else if(target.moveMode == Enemy.MoveMode.Right)
 			{
-				if (!CameraManager.Instance.CheckIsOutOfCamera(target.curTransform, 2f)) {
+				if (!CameraManager.Instance.CheckIsInCamera(target.curTransform, 2f)) {
 					OutOfCameraAction();
 				} else {
 					if (Mathf.Abs (target.DistanceToPlayer) > target.maxSearchTargetDistance) {

@@ -144,13 +144,13 @@ public class MoveNormalEnemy : StateMachineBehaviour {
 
     /// <summary>
     /// Positive DistanceToPlayer pairs with Left as going toward the player. Moving the other way
-    /// goes to Back and returns false. Toward the player: inside the camera, OutOfCameraAction sets
+    /// goes to Back and returns false. Toward the player: off screen, OutOfCameraAction sets
     /// the speed; beyond maxSearchTargetDistance it runs; otherwise it walks.
     /// </summary>
     private bool SetMoveSpeed() {
         if (target.DistanceToPlayer > 0) {
             if (target.moveMode == Enemy.MoveMode.Left) {
-                if (!CameraManager.Instance.CheckIsOutOfCamera(target.curTransform,2f)) {
+                if (!CameraManager.Instance.CheckIsInCamera(target.curTransform,2f)) {
                     if (!OutOfCameraAction()) {
                         return false;
                     }
@@ -183,7 +183,7 @@ public class MoveNormalEnemy : StateMachineBehaviour {
                 return false;
             }
             else if (target.moveMode == Enemy.MoveMode.Right) {
-                if (!CameraManager.Instance.CheckIsOutOfCamera(target.curTransform,2f)) {
+                if (!CameraManager.Instance.CheckIsInCamera(target.curTransform,2f)) {
                     if (!OutOfCameraAction()) {
                         return false;
                     }

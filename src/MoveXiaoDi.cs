@@ -152,8 +152,8 @@ public class MoveXiaoDi : StateMachineBehaviour
         {
             if (target.moveMode == Enemy.MoveMode.Left)
             {
-                // Inside the camera, OutOfCameraAction gives double run speed.
-                if (CameraManager.Instance.CheckIsOutOfCamera(target.curTransform, 1f)==false)
+                // Off screen, OutOfCameraAction gives double run speed.
+                if (CameraManager.Instance.CheckIsInCamera(target.curTransform, 1f)==false)
                 {
                     OutOfCameraAction();
                 }
@@ -186,7 +186,7 @@ public class MoveXiaoDi : StateMachineBehaviour
             }
             else if (target.moveMode == Enemy.MoveMode.Right)
             {
-                if (CameraManager.Instance.CheckIsOutOfCamera(target.curTransform, 1f)==false)
+                if (CameraManager.Instance.CheckIsInCamera(target.curTransform, 1f)==false)
                 {
                     OutOfCameraAction();
                 }

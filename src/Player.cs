@@ -2161,7 +2161,7 @@ public class Player : RoleBase
         }
         for (int i = 0; i < LevelManger.Instance.LevelEnemys.Count; i++)
         {
-            if(CameraManager.Instance.CheckIsOutOfCamera(LevelManger.Instance.LevelEnemys[i].transform) && LevelManger.Instance.LevelEnemys[i].curHp > 0f && (LevelManger.Instance.LevelEnemys[i].curHp / LevelManger.Instance.LevelEnemys[i].HP) < UseFatalOnEnemyHpRate)
+            if(CameraManager.Instance.CheckIsInCamera(LevelManger.Instance.LevelEnemys[i].transform) && LevelManger.Instance.LevelEnemys[i].curHp > 0f && (LevelManger.Instance.LevelEnemys[i].curHp / LevelManger.Instance.LevelEnemys[i].HP) < UseFatalOnEnemyHpRate)
             {
                 float rateTemp = Random.Range(1, 100);
                 if (rateTemp < KillRate * 100)

@@ -107,9 +107,9 @@ public class SneakWalkBlueDog : StateMachineBehaviour
         {
             if (target.moveMode == Enemy.MoveMode.Left)
             {
-                // CheckIsOutOfCamera returns false here, which leads to the off-screen speed
+                // CheckIsInCamera returns false off screen, which leads to the off-screen speed
                 // boost.
-                if (!CameraManager.Instance.CheckIsOutOfCamera(target.curTransform, 2f))
+                if (!CameraManager.Instance.CheckIsInCamera(target.curTransform, 2f))
                 {
                     OutOfCameraAction();
                 } 
@@ -138,7 +138,7 @@ public class SneakWalkBlueDog : StateMachineBehaviour
             }
             else if (target.moveMode == Enemy.MoveMode.Right)
             {
-                if (!CameraManager.Instance.CheckIsOutOfCamera(target.curTransform, 2f))
+                if (!CameraManager.Instance.CheckIsInCamera(target.curTransform, 2f))
                 {
                     OutOfCameraAction();
                 }
