@@ -486,6 +486,7 @@ public class PanelSelectAoteman : MonoBehaviour {
 						panelTanChu.InitBuy (2, hero_Data.costCoin - Payment.Instance.GetItem (ItemIdEnum.JinBi), action2, PanelType.PanelSelectAoteman);
 					}
 				} else {
+					Payment.Instance.UseItem (ItemIdEnum.JinBi, hero_Data.costCoin, itemIdEnum, PanelType.PanelSelectAoteman);
 					Payment.Instance.UseItem (ItemIdEnum.AoTeShuiJing, hero_Data.costCrystal, itemIdEnum, PanelType.PanelSelectAoteman);
 					LevelUp0 (hero_Data, itemIdEnum);
 				}
