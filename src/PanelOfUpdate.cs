@@ -162,9 +162,9 @@ public class PanelOfUpdate : MonoBehaviour {
                 }
                 else
                 {
-                    // This branch charges crystals only. costCoin is not deducted even though it
-                    // was checked.
+                    // Both costs are held here, so both are charged, as in the coin top-up.
                     Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing, heroData.costCrystal, forItemID, PanelType.PanelOfUpdate);
+                    Payment.Instance.UseItem(ItemIdEnum.JinBi, heroData.costCoin, forItemID, PanelType.PanelOfUpdate);
                     LevelUp0(heroData, forItemID);
                 }
             }
