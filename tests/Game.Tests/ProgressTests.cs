@@ -101,6 +101,24 @@ namespace Game.Tests
             }
         }
 
+        [Theory]
+        [InlineData(EnumUIType.PanelSelectAoteman, "PanelSelectAoteman.OnClickLevelUp")]
+        [InlineData(EnumUIType.PanelAotemanUpdate2, "PanelOfUpdate.OnClickLevelUp")]
+        public void AStageUpWithCrystalsAndCoinsHeldSpendsBoth(EnumUIType screen, string levelUp)
+        {
+            using (Play play = Boot())
+            {
+                // Level 10 goes up a stage for 5 crystals and 900 coins.
+                Hero.level = 10;
+                Payment.Instance.AddItem(ItemIdEnum.AoTeShuiJing, 5);
+                Payment.Instance.AddItem(ItemIdEnum.JinBi, 1000 - Coins);
+                Play.UI.OpenUI(screen);
+                play.Frames(1);
+                play.Do("click " + levelUp);
+                Assert.Equal(new[] { 11, 0, 100 }, new[] { (int)Hero.level, Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing), Coins });
+            }
+        }
+
         [Fact]
         public void WeaponUpgradeStageUpAndPurchaseSpendTheirPriceAndAreSaved()
         {
