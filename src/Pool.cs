@@ -81,8 +81,6 @@ public class Pool : MonoBehaviour
         public GameObject SetSpawn(Vector3 position, Quaternion rotation, Transform parentTF, bool isRTF, bool isAutoShow)
         {
             Transform spawnTF = SetFindHideObj(isRTF).transform;
-            spawnTF.position = position;
-            spawnTF.rotation = rotation;
 
             // With no parent given, a copy that was moved elsewhere goes back under its own
             // container.
@@ -95,6 +93,9 @@ public class Pool : MonoBehaviour
             {
                 spawnTF.SetParent(parentTF, !isRTF);
             }
+            // Placed after the parenting, which keeps local values for UI copies.
+            spawnTF.position = position;
+            spawnTF.rotation = rotation;
 
             // When isAutoShow is false the copy stays inactive. It also stays free for the next
             // search until the caller activates it.
@@ -251,6 +252,8 @@ public class Pool : MonoBehaviour
             // therefore destroys it rather than keeping it.
             GameObject go = Instantiate(obj, position, rotation) as GameObject;
             if (parentTF != null) go.transform.SetParent(parentTF, !isRectTransform);
+            go.transform.position = position;
+            go.transform.rotation = rotation;
             if (!isAutoShow) go.SetActive(false);
             return go;       
         }
