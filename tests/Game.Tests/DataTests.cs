@@ -181,12 +181,17 @@ namespace Game.Tests
                 Pool.SetRecycleOrDestroy(b);
                 Assert.False(b.activeSelf);
                 Assert.Same(b, pool.SetSpawn(DataManager.Instance.TipsPrefab, Vector3.zero, Quaternion.identity, null, true));
+                // A copy handed to the caller's parent sits where it was asked for.
+                Transform holder = new GameObject("Holder").transform;
+                holder.position = new Vector3(10, 20, 0);
+                Assert.Equal(new Vector3(1, 2, 0), pool.SetSpawn(DataManager.Instance.TipsPrefab, new Vector3(1, 2, 0), Quaternion.identity, holder, true).transform.position);
 
                 pool.SetHideAll();
                 Assert.False(a.activeSelf || b.activeSelf || c.activeSelf);
 
                 // A prefab the pool does not hold (the video tip, with its script as ShowVideoTip uses it) is destroyed.
-                GameObject other = pool.SetSpawn(DataManager.Instance.videoTip, Vector3.zero, Quaternion.identity, null, true);
+                GameObject other = pool.SetSpawn(DataManager.Instance.videoTip, new Vector3(1, 2, 0), Quaternion.identity, holder, true);
+                Assert.Equal(new Vector3(1, 2, 0), other.transform.position);
                 other.GetComponent<VideoTip>().Init("tip");
                 Pool.SetRecycleOrDestroy(other);
                 play.Frames(1);
