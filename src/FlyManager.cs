@@ -13,7 +13,7 @@ public class FlyManager : MonoBehaviour {
 	private List<FlyShootEnemy> flyShootEnemies;
 	private float stayTargetTime = 3f;
 	private float curStayTargetTime;
-	//当前关卡有的FlyShootEnemy数量
+	//当前这一波有的FlyShootEnemy数量
 	private int enemyCount;
 	//是否初始化过
 	private bool isSet;
@@ -82,7 +82,7 @@ public class FlyManager : MonoBehaviour {
 		}
 	}
 
-	//设置当前关卡总数
+	//设置当前这一波的总数
 	public void SetInit(int count,float stayTime,float liftTime)
 	{
 		if(isSet)

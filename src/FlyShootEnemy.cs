@@ -120,7 +120,19 @@ public class FlyShootEnemy : Enemy
             go.AddComponent<FlyManager>();
         }
         isTeam = enemyClass.isTeam;
-        FlyManager.mInstance.SetInit(111, stayTargetTime, liftTime);
+        // The count to wait for is the flying enemies of the wave that spawned this one.
+        int count = 0;
+        foreach (EnemyCreat creat in FindObjectsOfType<EnemyCreat>())
+        {
+            foreach (EnemyCreat.Wave wave in creat.EnemyWaves)
+            {
+                if (Array.IndexOf(wave.Enemys, enemyClass) >= 0)
+                {
+                    count = Array.FindAll(wave.Enemys, e => e.Obj.GetComponent<FlyShootEnemy>() != null).Length;
+                }
+            }
+        }
+        FlyManager.mInstance.SetInit(count, stayTargetTime, liftTime);
         FlyManager.mInstance.Register(this);
 	}
   

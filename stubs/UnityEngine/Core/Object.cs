@@ -1,6 +1,7 @@
 // Engine stand-in: Object, the base of every engine object. A destroyed object compares equal to null and is
 // false as a bool (the engine's "fake null"); Destroy takes effect at the end of the frame.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -98,6 +99,26 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object
         {
             return (T)FindObjectOfType(typeof(T));
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> found = new List<T>();
+            foreach (GameObject go in Engine.SceneObjects())
+            {
+                if (!go.activeInHierarchy)
+                {
+                    continue;
+                }
+                foreach (Component c in go.m_Components)
+                {
+                    if (c.Alive && c is T)
+                    {
+                        found.Add((T)(Object)c);
+                    }
+                }
+            }
+            return found.ToArray();
         }
 
         public override string ToString()
