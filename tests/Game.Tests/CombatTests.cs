@@ -645,6 +645,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FlyingEnemiesOfAWaveStartMovingTogetherOnceAllHaveReachedTheirPoints()
+        {
+            using (Play play = Level())
+            {
+                FlyShootEnemy foe = Foe<FlyShootEnemy>(EnemyType.ChuShou);
+                EnemyClass a = Spawn(foe, 5f), b = Spawn(foe, 6f);
+                a.NextTime = 0f;
+                a.isTeam = b.isTeam = true;
+                EnemyCreat room = Room(Wave(a, b));
+                Touch(room.gameObject, Player.Instance);
+                play.Frames(5);
+                FlyShootEnemy[] fliers = LevelManger.Instance.LevelEnemys.OfType<FlyShootEnemy>().ToArray();
+                Assert.Equal(2, fliers.Length);
+                foreach (FlyShootEnemy flier in fliers)
+                {
+                    flier.isReachTarget = true;
+                }
+                play.Frames(30);
+                Assert.All(fliers, flier => Assert.True(flier.isCanMove));
+                Assert.Empty(play.Exceptions);
+            }
+        }
+
+        [Fact]
         public void TurretShellHitsTheHeroOnceForTheTurretsDamage()
         {
             using (Play play = Level())
